@@ -73,9 +73,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N1_modn_order_store_cancle {
+        public static global::System.IO.UnmanagedMemoryStream N1_evdanor_order_store_cancle {
             get {
-                return ResourceManager.GetStream("N1_modn_order_store_cancle", resourceCulture);
+                return ResourceManager.GetStream("N1_evdanor_order_store_cancle", resourceCulture);
             }
         }
         
@@ -85,9 +85,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N2_modn_order_delivery_cancle {
+        public static global::System.IO.UnmanagedMemoryStream N2_evdanor_order_delivery_cancle {
             get {
-                return ResourceManager.GetStream("N2_modn_order_delivery_cancle", resourceCulture);
+                return ResourceManager.GetStream("N2_evdanor_order_delivery_cancle", resourceCulture);
             }
         }
         
@@ -97,9 +97,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N3_modn_order_pickup_cancle {
+        public static global::System.IO.UnmanagedMemoryStream N3_evdanor_order_pickup_cancle {
             get {
-                return ResourceManager.GetStream("N3_modn_order_pickup_cancle", resourceCulture);
+                return ResourceManager.GetStream("N3_evdanor_order_pickup_cancle", resourceCulture);
             }
         }
         
@@ -109,9 +109,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N4_modn_order_store_receipt {
+        public static global::System.IO.UnmanagedMemoryStream N4_evdanor_order_store_receipt {
             get {
-                return ResourceManager.GetStream("N4_modn_order_store_receipt", resourceCulture);
+                return ResourceManager.GetStream("N4_evdanor_order_store_receipt", resourceCulture);
             }
         }
         
@@ -121,9 +121,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N5_modn_order_delivery_receipt {
+        public static global::System.IO.UnmanagedMemoryStream N5_evdanor_order_delivery_receipt {
             get {
-                return ResourceManager.GetStream("N5_modn_order_delivery_receipt", resourceCulture);
+                return ResourceManager.GetStream("N5_evdanor_order_delivery_receipt", resourceCulture);
             }
         }
         
@@ -133,9 +133,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N6_modn_order_pickup_receipt {
+        public static global::System.IO.UnmanagedMemoryStream N6_evdanor_order_pickup_receipt {
             get {
-                return ResourceManager.GetStream("N6_modn_order_pickup_receipt", resourceCulture);
+                return ResourceManager.GetStream("N6_evdanor_order_pickup_receipt", resourceCulture);
             }
         }
         
@@ -145,9 +145,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N7_modn_order_pickup_complete {
+        public static global::System.IO.UnmanagedMemoryStream N7_evdanor_order_pickup_complete {
             get {
-                return ResourceManager.GetStream("N7_modn_order_pickup_complete", resourceCulture);
+                return ResourceManager.GetStream("N7_evdanor_order_pickup_complete", resourceCulture);
             }
         }
         
@@ -157,9 +157,9 @@ namespace EVTELIN.Properties {
             }
         }
         
-        public static global::System.IO.UnmanagedMemoryStream N8_modn_order_delivery_complete {
+        public static global::System.IO.UnmanagedMemoryStream N8_evdanor_order_delivery_complete {
             get {
-                return ResourceManager.GetStream("N8_modn_order_delivery_complete", resourceCulture);
+                return ResourceManager.GetStream("N8_evdanor_order_delivery_complete", resourceCulture);
             }
         }
         

@@ -89,7 +89,7 @@ namespace EVTELIN.Src.ApiObjects.Res
         /// <summary>
         /// Store details grouped in their own JSON object, separate from the aff* fields above.
         /// </summary>
-        public ServiceInfo seerooInfo { set; get; }
+        public ServiceInfo sellebexInfo { set; get; }
         /// <summary>
         /// Shape of the nested store object; the property names must match the JSON keys for
         /// Newtonsoft to fill them.
