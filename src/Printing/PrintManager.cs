@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Timers;
 using log4net;
 using EVTELIN.Src.Printing.Printer;
-using EVTELIN.Util;
+using static EVTELIN.Src.Util;
 
 namespace EVTELIN.Src.Printing
 {

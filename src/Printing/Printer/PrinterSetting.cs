@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using EVTELIN.Util;
+using static EVTELIN.Src.Util;
 
 namespace EVTELIN.Src.Printing.Printer
 {
