@@ -12,8 +12,6 @@ using EVTELIN.Src;
 using EVTELIN.Src.Comn;
 using System.Security.AccessControl;
 using EVTELIN.Src.Dto;
-using EVTELIN.Src.Interface;
-using EVTELIN.Src.Types;
 using CefSharp;
 using Microsoft.Win32;
 using EVTELIN.Src.ApiObjects.Req;
@@ -165,8 +163,10 @@ namespace EVTELIN
             #endregion
 
             Guid g = new Guid("5DFA9421-79F4-464F-9385-094D99F8AFCB");
-            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ko-KR");
-            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ko-KR");
+            // 저장된 언어로 시작한다 (저장된 값이 없으면 ko-KR)
+            UiUtill.locale = "en-US".Equals(ConfigUtil.LoadConfig(CONFIG_KEY.locale)) ? "en-US" : "ko-KR";
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(UiUtill.locale);
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(UiUtill.locale);
             try
             {
                 for (int i = 0; i != e.Args.Length; i++)

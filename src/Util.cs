@@ -18,7 +18,6 @@ using EVTELIN.Src.ApiObjects.Req;
 using EVTELIN.Src.Exceptions;
 using EVTELIN.Src.ApiObjects;
 using EVTELIN.Src.DllApiObject;
-using EVTELIN.Src.Messages;
 
 namespace EVTELIN.Src
 {
@@ -263,7 +262,7 @@ namespace EVTELIN.Src
         }
 
         /// <summary>
-        /// Both branches return the current time; the argument never affects the result.
+        /// The approval date as given; with no date the time of printing is used.
         /// </summary>
         public static string getDateStringForPrint(string dateString)
         {
@@ -273,7 +272,7 @@ namespace EVTELIN.Src
             }
 
 
-            return getCurrentDateStringForPrint();
+            return dateString;
         }
 
         // string에 포함된 , 문자를 제거

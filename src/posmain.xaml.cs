@@ -14,9 +14,8 @@ using NAudio.Wave;
 using EVTELIN.Src;
 using EVTELIN.Globalization;
 using EVTELIN.UIs.Pages;
-using EVTELIN.UIs.ViewModel_Event;
 using EVTELIN.UIs.Components.Popup;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Components;
 using EVTELIN.Src.DllApiObject.Mq;
 using EVTELIN.Src.Comn;
@@ -114,6 +113,15 @@ namespace EVTELIN
             DllHandler.Instance.DeliveryAgencyCancel += DeliveryAgencyCancel;
             DllHandler.Instance.ReloadOrder += ReloadOrder;
             DllHandler.Instance.MultiPaymentDoneByCust += MultiPaymentDoneByCust;
+            // The Onnuri smart-order channel is joined the same way; MainTabViewModel starts it
+            // for the stores that take its orders.
+            ODllHandler.Instance.RequestPay += OnRequestPay;
+            ODllHandler.Instance.RequestReqOrderInfo += OnRequestReqOrderInfo;
+            ODllHandler.Instance.PaymentDoneByCust += OnPaymentDoneByCustomer;
+            ODllHandler.Instance.SmartOrderStateChanged += OnSmartOrderStateChanged;
+            ODllHandler.Instance.DeliveryStateChanged += OnDeliveryStateChaned;
+            ODllHandler.Instance.DeliveryAgencyCancel += OnDeliveryAgencyCancel;
+            ODllHandler.Instance.ReloadOrder += OnReloadOrder;
             // Closing the receipt view returns to the main frame only when the order browser is
             // also hidden. Otherwise the order browser reloads the order that was just shown. The
             // sequence is captured before it is cleared.
@@ -575,7 +583,7 @@ namespace EVTELIN
                     deviceOS = "3",
                 };
 
-                Src.Comn.APICaller.SendCallAsync<Common_Res>(Src.Comn.APIName.API_LOGIN, req);       
+                Src.Comn.APICaller.SendCallAsync<Common_Res>(Src.Comn.APIName.API_LOGIN, req, null);       
                
             }
             catch (Exception ex)
@@ -665,8 +673,8 @@ namespace EVTELIN
                
                 System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                 {
-                    string price = PosInfo.TempPrice;                  
-                    string installTemp = PosInfo.installmentTemp;
+                    string price = TempPrice;                  
+                    string installTemp = installmentTemp;
 
                     App.Navigation.Navigate(new BillingPage(mq, BillingMode.금액우선거래));
 
@@ -732,7 +740,7 @@ namespace EVTELIN
                         // The half-second pause comes before the order lookup. It blocks the
                         // calling thread.
                         Thread.Sleep(500);
-                        Common_Callback<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
+                        Action<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
                         {
                             // An empty lookup result prints nothing. Approval details come from
                             // the event, because the looked-up order does not carry them.
@@ -747,9 +755,9 @@ namespace EVTELIN
                                 // The order sheet, smart-order receipt and receipt print in
                                 // sequence.
                                 ThreadPool.QueueUserWorkItem(new WaitCallback((object e) => {
-                                    PosInfo.printManager.PrintOrderSheet(res.menuOrder);
-                                    PosInfo.printManager.PrintSmartOrderReceipt(res.menuOrder);
-                                    PosInfo.printManager.PrintReceipt(res.menuOrder);
+                                    printManager.PrintOrderSheet(res.menuOrder);
+                                    printManager.PrintSmartOrderReceipt(res.menuOrder);
+                                    printManager.PrintReceipt(res.menuOrder);
                                 }));
                             }
                         };
@@ -808,7 +816,7 @@ namespace EVTELIN
                     // auto-reset and confirm only when resultCode is "0".
                     UiUtill.closeLoadingPopup();
 
-                    PosInfo.printManager.PrintData(mq);
+                    printManager.PrintData(mq);
 
                     StopOrderRefreshTimer();
                     // The amount is shown with thousands separators, for example 12000 is shown as
@@ -847,7 +855,8 @@ namespace EVTELIN
             // updated in every case.
             if(mq.smartOrderState == 1)
             {
-                if (Browser.Visibility != Visibility.Visible)
+                // The DLL's thread reads the browser's visibility through the dispatcher.
+                if (Browser.Dispatcher.Invoke(() => Browser.Visibility) != Visibility.Visible)
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                     {
@@ -862,7 +871,7 @@ namespace EVTELIN
         {
             if (mq.deliveryState == 1)
             {
-                if(Browser.Visibility != Visibility.Visible)
+                if(Browser.Dispatcher.Invoke(() => Browser.Visibility) != Visibility.Visible)
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                     {
@@ -978,7 +987,7 @@ namespace EVTELIN
                             }
                         }
                         Thread.Sleep(500);
-                        Common_Callback<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
+                        Action<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
                         {
                             if (res.menuOrder != null)
                             {
@@ -988,9 +997,9 @@ namespace EVTELIN
                                 res.menuOrder.paymentInfoList = res.paymentInfoList;
 
                                 ThreadPool.QueueUserWorkItem(new WaitCallback((object e) => {
-                                    PosInfo.printManager.PrintOrderSheet(res.menuOrder);
-                                    PosInfo.printManager.PrintSmartOrderReceipt(res.menuOrder);
-                                    PosInfo.printManager.PrintReceipt(res.menuOrder);
+                                    printManager.PrintOrderSheet(res.menuOrder);
+                                    printManager.PrintSmartOrderReceipt(res.menuOrder);
+                                    printManager.PrintReceipt(res.menuOrder);
                                 }));
                             }
                         };
@@ -1047,7 +1056,7 @@ namespace EVTELIN
                 {
                     UiUtill.closeLoadingPopup();
 
-                    PosInfo.printManager.PrintData(mq);
+                    printManager.PrintData(mq);
 
                     StopOrderRefreshTimer();
                     if ("0" == mq.resultCode)
@@ -1097,7 +1106,7 @@ namespace EVTELIN
                                     break;
                             }
                         }
-                        Common_Callback<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
+                        Action<GetMenuOrder_Res> onCallback = (GetMenuOrder_Res res) =>
                         {
                             // There is no null check on menuOrder here, so an empty lookup result
                             // throws inside the callback.
@@ -1107,8 +1116,8 @@ namespace EVTELIN
                             res.menuOrder.Installment = mq.installment;
 
                             ThreadPool.QueueUserWorkItem(new WaitCallback((object e) => {
-                                PosInfo.printManager.PrintSmartOrderReceipt(res.menuOrder);
-                                PosInfo.printManager.PrintOrderSheet(res.menuOrder);
+                                printManager.PrintSmartOrderReceipt(res.menuOrder);
+                                printManager.PrintOrderSheet(res.menuOrder);
                             }));
                         };
                         APICaller.SendOnCallAsync(APIName.API_GET_MENUORDERINFO, new GetMenuOrder_Req
@@ -1142,7 +1151,7 @@ namespace EVTELIN
                 {
                     UiUtill.closeLoadingPopup();
 
-                    PosInfo.printManager.PrintData(mq);
+                    printManager.PrintData(mq);
 
                     StopOrderRefreshTimer();
                     if ("0" == mq.resultCode)
@@ -1405,15 +1414,12 @@ namespace EVTELIN
                     {
                         Browser3.menuOrderUrl = MenuOrderUtil.GetMenuOrderCanceltUrl(MenuOrderCancelList[0]);
                         Browser3.currentOrderSeq = MenuOrderCancelList[0];
-                        // This checks the order lists, not the cancel lists, so the form of the
-                        // cancel URL depends on whether the order is still pending.
-                        // OnDeliveryAgencyCancel fills MenuOnnuriOrderCancelList, but that list is
-                        // not consulted here.
-                        if (MenuEvdanorOrderList.Contains(MenuOrderCancelList[0]))
+                        // The cancel lists say which channel each cancel came from.
+                        if (MenuEvdanorOrderCancelList.Contains(MenuOrderCancelList[0]))
                         {
                             Browser3.menuOrderUrl = MenuOrderUtil.GetMenuOrderCanceltUrl(MenuOrderCancelList[0]);
                         }
-                        else if (MenuOnnuriOrderList.Contains(MenuOrderCancelList[0]))
+                        else if (MenuOnnuriOrderCancelList.Contains(MenuOrderCancelList[0]))
                         {
                             Browser3.menuOrderUrl = MenuOrderUtil.GetOnMenuOrderCanceltUrl(MenuOrderCancelList[0]);
                         }

@@ -91,10 +91,9 @@ namespace EVTELIN.Src.Comn {
                         PrintOrderReceiptQuantity = 1,
                         PrintReceiptQuantity = 1,
                     });
-                    // Legacy keys are removed before the list is saved, so the conversion runs
-                    // only once.
+                    // AddPrinter has saved the settings list; the legacy keys are removed, so the
+                    // conversion runs only once.
                     ConfigUtil.DeleteConfig(CONFIG_KEY.printerPort, CONFIG_KEY.baudRate);
-                    ConfigUtil.SaveConfig(CONFIG_KEY.printerList, JsonConvert.SerializeObject(Util.PosInfo.SavedPrinterList));
                 }
 
                 if (!string.IsNullOrEmpty(isForceClosable)) {

@@ -143,7 +143,7 @@ namespace EVTELIN.Src.Comn
             aesCrypto.Mode = CipherMode.CBC;
             aesCrypto.KeySize = 256;
             aesCrypto.BlockSize = 128;
-            aesCrypto.Key = Encoding.UTF8.GetBytes(Util.PosInfo.OnEncKey);
+            aesCrypto.Key = Encoding.UTF8.GetBytes(Util.PosInfo.EncKey);
             aesCrypto.IV = new byte[16];
 
             String result = String.Empty;

@@ -3,8 +3,6 @@ using EVTELIN.Globalization;
 using EVTELIN.Properties;
 using EVTELIN.Resources;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Net;
-using EVTELIN.UIs.Data;
 using EVTELIN.UIs.Pages;
 using System;
 using System.Resources;

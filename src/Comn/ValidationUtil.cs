@@ -1,8 +1,6 @@
 using EVTELIN.Globalization;
 using EVTELIN.Resources;
 using EVTELIN.Src;
-using EVTELIN.Src.Net;
-using EVTELIN.UIs.Data;
 using EVTELIN.UIs.Views;
 using System;
 using System.Data;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
-namespace EVTELIN.Src.Items {
+namespace EVTELIN.Src.Dto {
     /// <summary>
     /// Shared terminal state: shop and membership settings, session data and the saved printers.
     /// </summary>

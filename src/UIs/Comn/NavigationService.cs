@@ -30,9 +30,10 @@ namespace EVTELIN.UIs.Comn {
 
 		public bool Navigate(string page) {
 			// "MainTabPage" reuses the cached tab page on the main window frame and resets it to
-			// the first tab. If no page is cached yet, it falls through to a new instance.
+			// the first tab. The first call builds the page and caches it.
 			if (page == "MainTabPage") {
 				PosMain main = (PosMain)Application.Current.MainWindow;
+				main.MainTabPage = main.MainTabPage ?? new Pages.MainTabPage();
 				if (main.MainTabPage != null) {
 					main.MainTabPage.MainTabCtrl.SelectedIndex = 0;
 					return main.MainWindowFrame.Navigate(main.MainTabPage);

@@ -1,4 +1,4 @@
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.CustomControls;
 using System.Windows;
 using System.Windows.Controls;

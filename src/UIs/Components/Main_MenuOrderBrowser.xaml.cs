@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Resources;
-using EVTELIN.Src.Resource.Language;
 using EVTELIN.Resources;
 using EVTELIN.Src;
 using System.ComponentModel;

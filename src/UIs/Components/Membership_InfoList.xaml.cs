@@ -119,7 +119,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty odHtStartDtProperty =
-            DependencyProperty.Register("odHtStartDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
+            DependencyProperty.Register("odHtStartDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(DateTime.Today));
 
         public DateTime odHtStartDt
         {
@@ -129,7 +129,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty odHtEndDtProperty =
-            DependencyProperty.Register("odHtEndDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
+            DependencyProperty.Register("odHtEndDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(DateTime.Today));
 
         public DateTime odHtEndDt
         {
@@ -193,7 +193,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty HasNextPageProperty =
-            DependencyProperty.Register("HasNextPage", typeof(bool), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
+            DependencyProperty.Register("HasNextPage", typeof(bool), typeof(Membership_InfoList), new FrameworkPropertyMetadata(false));
 
         public bool HasNextPage
         {
@@ -203,7 +203,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty RowIndexProperty =
-            DependencyProperty.Register("RowIndex", typeof(int), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
+            DependencyProperty.Register("RowIndex", typeof(int), typeof(Membership_InfoList), new FrameworkPropertyMetadata(0));
 
         public int RowIndex
         {

@@ -1,6 +1,4 @@
-using EVTELIN.Src.Effect;
 using EVTELIN.Src.Items;
-using EVTELIN.Src.Interface;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -102,7 +100,7 @@ namespace EVTELIN.UIs.Components
         }
 
         public static readonly DependencyProperty HasMoreStatisticsProperty = DependencyProperty.Register("HasMoreStatistics", typeof(bool), typeof(Membership_StatisticsList_St),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
         public bool HasMoreStatistics
         {
             get { return (bool)GetValue(HasMoreStatisticsProperty); }

@@ -1,11 +1,9 @@
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Effect;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using XmlHandle;
 
 namespace EVTELIN.UIs.Components
 {
@@ -27,7 +25,7 @@ namespace EVTELIN.UIs.Components
 
         private static readonly DependencyProperty statusLabelVisibleProperty =
             DependencyProperty.Register("statusLabelVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
 
         public bool statusLabelVisible
         {
@@ -37,7 +35,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty KeyPadOpenProperty = DependencyProperty.Register
             ("KeyPadOpen", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
         public bool KeyPadOpen
         {
             get { return (bool)GetValue(KeyPadOpenProperty); }
@@ -46,7 +44,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty titleLogoVisibleProperty =
             DependencyProperty.Register("titleLogoVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
         public bool titleLogoVisible
         {
             get { return (bool)GetValue(titleLogoVisibleProperty); }
@@ -55,7 +53,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty logoutBtnVisibleProperty =
             DependencyProperty.Register("logoutBtnVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
 
         public bool logoutBtnVisible
         {
@@ -65,7 +63,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty refreshBtnVisibleProperty =
             DependencyProperty.Register("refreshBtnVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
 
         public bool refreshBtnVisible
         {
@@ -102,7 +100,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty testVisibleProperty =
             DependencyProperty.Register("testVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(null));
+            new FrameworkPropertyMetadata(false));
 
         public bool testVisible
         {

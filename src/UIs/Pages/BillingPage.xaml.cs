@@ -5,14 +5,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using EVTELIN.Globalization;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.DllApiObject.Bill;
 using EVTELIN.UIs.Comn;
 using EVTELIN.UIs.ViewModel;
-using EVTELIN.Src.DllApiObject.Trade;
 
 using EVTELIN.Src.DllApiObject;
 using EVTELIN.Src.DllApiObject.Mq;
-using EVTELIN.UIs.Models;
 using EVTELIN.UIs.CustomControls;
 using static EVTELIN.Src.Util;
 
@@ -34,11 +31,15 @@ namespace EVTELIN.UIs.Pages
             amtInput.Focus();
         }
         /// <summary>
-        /// No DataContext is set on this path, so bindings stay empty and custSeq is never used.
+        /// Opens in the QR amount-entry mode for the customer chosen on the main screen; the
+        /// customer is loaded through the view model's customer callback.
         /// </summary>
         public BillingPage(string custSeq)
         {
             InitializeComponent();
+            var vm = new BillingPageViewModel(null, BillingMode.금액등록_QR, ModalDialogParent);
+            DataContext = vm;
+            vm.customerRegCallback(true, custSeq);
             amtInput.Focus();
         }
         public BillingPage()

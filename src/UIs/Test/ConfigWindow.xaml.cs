@@ -4,10 +4,6 @@ using System.Windows.Threading;
 using EVTELIN.Src.Comn;
 using EVTELIN.Src.DllApiObject;
 using EVTELIN.UIs.CustomControls;
-using EVTELIN.Src.DllApiObject.Voc;
-using EVTELIN.Src.DllApiObject.Bill;
-using EVTELIN.UIs.Models;
-using EVTELIN.Src.DllApiObject.OrderCenter;
 using Newtonsoft.Json.Linq;
 
 namespace EVTELIN.UIs.Test

@@ -198,6 +198,7 @@ namespace EVTELIN.UIs.ViewModel
             switch(mode)
             {
                 case BillingMode.금액등록:
+                case BillingMode.금액등록_QR:
                     // The first entry is pay-in-full.
                     SelectedInst = InstallmentList[0].Installment;
                     break;
@@ -235,7 +236,7 @@ namespace EVTELIN.UIs.ViewModel
                 UseCaption = Message.CAPTION_USESTAMP;
             }
         }
-        void customerRegCallback(bool isConfrim, object custSeq)
+        internal void customerRegCallback(bool isConfrim, object custSeq)
         {
             if (isConfrim)
             {
@@ -525,9 +526,9 @@ namespace EVTELIN.UIs.ViewModel
                     req.mmbsType,
                     req.isSaveOnly,
                     req.custSeq,
-                    req.saveAmt,
                     req.useAmt,
                     req.disAmt,
+                    req.saveAmt,
                     _PayReqAmt,
                     req.installment,
                     out tranSeq, out tranTime, out finCode, out finName, out orderApprovalInfo, out orderType,
@@ -967,6 +968,7 @@ namespace EVTELIN.UIs.ViewModel
                 //숫자이외 문자 거름
                 int.TryParse(value, out _nUseStampCount);
                 _UseStampCount = value;
+                OnPropertyChanged("UseStampCount");
             }
         }
 

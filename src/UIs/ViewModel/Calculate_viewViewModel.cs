@@ -17,7 +17,7 @@ using EVTELIN.Src.Items;
 using EVTELIN.Src.Printing;
 using EVTELIN.Globalization;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.Components;
 using EVTELIN.UIs.Components.Popup;
 
@@ -1162,7 +1162,7 @@ namespace EVTELIN.UIs.ViewModel
 
                             if ("D".Equals(req.searchDateType))
                             {
-                                item.salesDate = Util.ConvertToDateString(item.salesDate, "yyyy-MM-dd");
+                                item.salesDate = Util.ConvertToDateString(item.salesDate, "yyyy.MM.dd");
                                 SalesDtColVisible = Visibility.Visible;
                             }
                             else if ("M".Equals(req.searchDateType))

@@ -86,7 +86,7 @@ namespace EVTELIN.UIs.ViewModel
         {
             get
             {
-                return _BackToMainCommand ?? (_BackToMainCommand = new Comn.RelayCommand2(param => this.BackToMain()));
+                return _BackToMainCommand ?? (_BackToMainCommand = new Comn.RelayCommand2(() => this.BackToMain()));
             }
         }
         public void BackToMain()
@@ -102,7 +102,7 @@ namespace EVTELIN.UIs.ViewModel
         {
             get
             {
-                return this.cancelAlertCommand ?? (this.cancelAlertCommand = new Comn.RelayCommand2(param => this.orderCancelAlert()));
+                return this.cancelAlertCommand ?? (this.cancelAlertCommand = new Comn.RelayCommand2(() => this.orderCancelAlert()));
             }
         }
         /// <summary>

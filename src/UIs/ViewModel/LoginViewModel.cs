@@ -4,7 +4,6 @@ using EVTELIN.Src;
 using EVTELIN.Src.ApiObjects.Req;
 using EVTELIN.Src.ApiObjects.Res;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Domains;
 using EVTELIN.Src.Items;
 using EVTELIN.UIs.Comn;
 using EVTELIN.UIs.Components.Popup;

@@ -8,7 +8,7 @@ namespace EVTELIN.UIs.ViewModel {
     using static EVTELIN.Src.Util;
 
     using EVTELIN.Src.Comn;
-    using EVTELIN.UIs.Comn.EventHandlers;
+    using static EVTELIN.UIs.Comn.EventHandlers;
     using System.Windows;
     using EVTELIN.UIs.Components.Popup;
     using EVTELIN.Globalization;
@@ -35,6 +35,7 @@ namespace EVTELIN.UIs.ViewModel {
             affText = string.Format( PosInfo.affName );
             statusLabelText = string.Format( Message.CAPTION_FIXEDCODE_STATUS, PosInfo.FixedCode );
             showMain();
+            MmbsTabVisible = !"N".Equals( PosInfo.MmbsType );
             PropertyChanged += MainTabViewModel_PropertyChanged;
 
             if( !PosInfo.IsOnSmartOrderMerchant ) {
@@ -100,6 +101,21 @@ namespace EVTELIN.UIs.ViewModel {
                     } else {
                         App.fnMessgeSendSentry( Message.ERROR_FAILEDDLLSYNCRONIZING + "[" + err + "] // DLLRC :: " + state.ToString() + "(MainTabViewModel)" );
                         MessageBox.Show( Message.ERROR_FAILEDDLLSYNCRONIZING + "[" + err + "] // DLLRC :: " + state.ToString() );
+                    }
+                } catch( Exception ex ) {
+                    App.fnExceptionSendSentry( ex );
+                }
+            }
+            // The Onnuri smart-order channel is joined the same way for the stores that take its
+            // orders; PosMain has attached its handlers.
+            if( PosInfo.IsOnSmartOrderMerchant && ODllHandler.dllListening == false ) {
+                try {
+                    string rc, err;
+                    ODllHandler.Instance.setMQCallback( ODllHandler.Instance.handler );
+                    ODllHandler.Instance.InitForExe( PosInfo.FixedCode, out _, out rc, out err );
+                    int state = ODllHandler.Instance.StartListeningDll();
+                    if( rc != "0000000" || state != 0 ) {
+                        App.fnMessgeSendSentry( Message.ERROR_FAILEDDLLSYNCRONIZING + "[" + err + "] // ODLLRC :: " + state.ToString() + "(MainTabViewModel)" );
                     }
                 } catch( Exception ex ) {
                     App.fnExceptionSendSentry( ex );
@@ -304,7 +320,7 @@ namespace EVTELIN.UIs.ViewModel {
 
         public ICommand OrderRefreshCommand {
             get {
-                return _OrderRefreshCommand?? (_OrderRefreshCommand = new RelayCommand2(param => this.OrderRefresh()));
+                return _OrderRefreshCommand?? (_OrderRefreshCommand = new RelayCommand2(() => this.OrderRefresh()));
             }
         }
 
@@ -314,7 +330,7 @@ namespace EVTELIN.UIs.ViewModel {
         {
             get
             {
-                return _WebBrowserOpenCommand ?? (_WebBrowserOpenCommand = new RelayCommand2(param => this.WebBrowserOpen()));
+                return _WebBrowserOpenCommand ?? (_WebBrowserOpenCommand = new RelayCommand2(() => this.WebBrowserOpen()));
             }
         }
 
@@ -337,8 +353,8 @@ namespace EVTELIN.UIs.ViewModel {
                 string rc = "";
                 string resetid = "";
                 string msg = "";
-                // On success the page navigates to MainTabPage again, which builds a new view
-                // model. On failure the message and its parsed cause code are shown and also sent
+                // On success the page navigates back to the cached MainTabPage, on its first tab.
+                // On failure the message and its parsed cause code are shown and also sent
                 // to Sentry.
                 if( DllHandler.Instance.ResetAllWaitingOrders( out rc, out resetid, out msg ) == 0 ) {
                     App.Navigation.Navigate( "MainTabPage" );
@@ -405,6 +421,13 @@ namespace EVTELIN.UIs.ViewModel {
                 case 5:
                     if( _PrinterConfigView == null ) {
                         PrinterConfigView = new PrinterConfigView( ref ETabRefresh, showPopup );
+                        return;
+                    }
+                    break;
+
+                case 6:
+                    if( _MmbsContentView == null ) {
+                        MmbsContentView = new Membership_view( ref ETabRefresh, showPopup );
                         return;
                     }
                     break;

@@ -156,7 +156,7 @@ namespace EVTELIN.UIs.ViewModel {
 
         public System.Windows.Input.ICommand PriceFirstCommand {
             get {
-                return _PriceFirstCommand ?? ( _PriceFirstCommand = new RelayCommand2( param => this.PreviewPrice() ) );
+                return _PriceFirstCommand ?? ( _PriceFirstCommand = new RelayCommand2( () => this.PreviewPrice() ) );
             }
         }
 

@@ -14,7 +14,7 @@ using EVTELIN.Src.Items;
 using EVTELIN.Src.Printing;
 using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.Components.Popup;
 
 namespace EVTELIN.UIs.ViewModel
@@ -925,6 +925,7 @@ namespace EVTELIN.UIs.ViewModel
             // here.
             if (!custOrderList[OdListRowindex].orderState.Equals("21")) 
             {
+                isRetryCancel = "N";
                 UiUtill.showLoadingPopup();
                 ThreadPool.QueueUserWorkItem(doCancelAsync);
             } 
@@ -978,9 +979,6 @@ namespace EVTELIN.UIs.ViewModel
             // shown here closes the loading popup on that path.
             try
             {                 
-                // This resets the flag that orderCancel has just set, so the module receives "N"
-                // even on the retry path.
-                isRetryCancel = "N";
                 int result = 0;
                 string resultCode = "";
                 string resultMsg;
@@ -1004,7 +1002,7 @@ namespace EVTELIN.UIs.ViewModel
                     if ("Y".Equals(rIsNeedRetry))
                     {
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(
-                            () => PopupOpen(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, Message.MESSAGE_CANCEL_RETRY, doCancel))));
+                            () => PopupOpen(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, Message.MESSAGE_CANCEL_RETRY, orderCancel))));
                     }
                     else
                     {

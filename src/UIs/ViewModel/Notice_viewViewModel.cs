@@ -1,5 +1,5 @@
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;

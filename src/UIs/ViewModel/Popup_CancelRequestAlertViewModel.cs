@@ -1,5 +1,5 @@
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using System.Windows.Input;
 using System;
 using System.Windows.Controls;
@@ -110,7 +110,7 @@ namespace EVTELIN.UIs.ViewModel
 						// Popups are opened through the dispatcher because this method runs on a
 						// pool thread.
 						System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, 
-						new Action(() =>	{ PopupOpen.Invoke(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, Message.MESSAGE_CANCEL_RETRY, orderCancel)); }));
+						new Action(() =>	{ PopupOpen.Invoke(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, Message.MESSAGE_CANCEL_RETRY, () => orderCancel(true))); }));
 					}
 					else
 					{
@@ -130,7 +130,7 @@ namespace EVTELIN.UIs.ViewModel
 					{
 						System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, 
 						new Action(() => 
-								{ PopupOpen.Invoke(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, resultMsg + Util.parseCauseMsg(cause), orderCancel)); }));
+								{ PopupOpen.Invoke(new Popup_CommonDblBtn(Message.CAPTION_NOTICE, resultMsg + Util.parseCauseMsg(cause), () => orderCancel(true))); }));
 					}
 					else
 					{

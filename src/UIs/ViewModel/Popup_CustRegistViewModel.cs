@@ -1,5 +1,5 @@
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using System.Windows.Input;
 using System.Windows.Controls;
 using EVTELIN.Globalization;

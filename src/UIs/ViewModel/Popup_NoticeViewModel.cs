@@ -1,6 +1,6 @@
 using EVTELIN.Globalization;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Comn;
 
 namespace EVTELIN.UIs.ViewModel
@@ -67,7 +67,7 @@ namespace EVTELIN.UIs.ViewModel
 
         private void ShowDt()
         {
-            PosInfo.consoleLog("Showdt");
+            consoleLog("Showdt");
             // Throws if no close handler was attached, since Invoke is called without a null
             // check.
             PopupClose.Invoke(true);

@@ -1,7 +1,7 @@
 using EVTELIN.Src.ApiObjects.Req;
 using EVTELIN.Src.ApiObjects.Res;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Comn;
 using System;
 using System.Windows;
@@ -205,7 +205,7 @@ namespace EVTELIN.UIs.ViewModel
 
         private void Logout()
         {
-            PosInfo.RestartForLogout();
+            RestartForLogout();
 
         }
 

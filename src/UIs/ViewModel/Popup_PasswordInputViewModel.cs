@@ -2,7 +2,7 @@ using EVTELIN.Globalization;
 using EVTELIN.Src.ApiObjects.Req;
 using EVTELIN.Src.ApiObjects.Res;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Comn;
 using System;
 using System.Windows;

@@ -1,7 +1,8 @@
 using EVTELIN.Globalization;
+using EVTELIN.Src.Comn;
 using EVTELIN.Src.Printing;
 using EVTELIN.Src.Printing.Printer;
-using EVTELIN.Src.Util;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.Comn;
 using EVTELIN.UIs.Components.Popup;
 using System;

@@ -1,6 +1,5 @@
 using EVTELIN.Src.Items;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Components.Control;
 using System.Collections.Generic;
 
 namespace EVTELIN.UIs.ViewModel

@@ -3,7 +3,7 @@ using EVTELIN.Properties;
 using EVTELIN.Src.Comn;
 using EVTELIN.Src.Items;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -367,7 +367,7 @@ namespace EVTELIN.UIs.ViewModel
         }
         void CallCustomerService()
         {
-            Process.Start(new ProcessStartInfo { FileName = Resources.URLCustomerCenter, UseShellExecute = true });
+            Process.Start(new ProcessStartInfo { FileName = Properties.Resources.URLCustomerCenter, UseShellExecute = true });
         }
 
         ICommand _RemoteSupportCommand;

@@ -2,7 +2,7 @@ using EVTELIN.Globalization;
 using EVTELIN.Properties;
 using EVTELIN.Src.Items;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.Components.Popup;
 using System.Collections.Generic;
 using System.Drawing.Printing;

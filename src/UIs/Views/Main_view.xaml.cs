@@ -1,7 +1,5 @@
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Services;
-using EVTELIN.UIs.Comn.EventHandlers;
-using EVTELIN.UIs.UtilUI;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
 using System;
 using System.Windows;

@@ -1,7 +1,6 @@
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Enums;
 using EVTELIN.Src.Items;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
 using System;
 using System.ComponentModel;

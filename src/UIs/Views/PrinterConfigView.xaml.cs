@@ -1,7 +1,5 @@
-using EvteLinLib.API.Service;
-using EvteLinLib.BLL;
 using EVTELIN.Src.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
 using System.Drawing.Printing;
 using System.Windows;

@@ -1,6 +1,4 @@
-using EVTELIN.Src.Services;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.UtilUI;
 using EVTELIN.UIs.ViewModel;
 using System.Security;
 using System.Windows.Controls;

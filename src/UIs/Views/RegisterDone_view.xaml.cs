@@ -1,11 +1,8 @@
 using log4net;
 using log4net.Config;
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Enums;
-using EVTELIN.Src.Logger;
-using EVTELIN.Src.Services;
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,6 @@
 namespace EVTELIN.UIs.Components.Popup
 {
-    using EVTELIN.UIs.Comn.EventHandlers;
+    using static EVTELIN.UIs.Comn.EventHandlers;
     using EVTELIN.UIs.CustomControls;
     using EVTELIN.UIs.ViewModel;
     using System.Windows;

@@ -1,5 +1,5 @@
 using EVTELIN.Src.Items;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.CustomControls;
 using EVTELIN.UIs.ViewModel;
 using System;
@@ -17,7 +17,7 @@ namespace EVTELIN.UIs.Components.Popup
         public Popup_CancelRequestAlert(CancelListItem item, string orderApprovalInfo, string isRetryCancel, PopupOpenHandler popupOpen, Action popupClose)
         {
             InitializeComponent();
-            DataContext = new Popup_CancelRequestAlertViewModel(item, orderApprovalInfo, isRetryCancel, popupOpen, popupClose);
+            DataContext = new Popup_CancelRequestAlertViewModel(item, isRetryCancel, orderApprovalInfo, popupOpen, popupClose);
         }
 
         /// <summary>

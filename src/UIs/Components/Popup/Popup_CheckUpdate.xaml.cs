@@ -1,4 +1,5 @@
-using EVTELIN.Src.Util;
+using EVTELIN.Src;
+using static EVTELIN.Src.Util;
 using EVTELIN.UIs.CustomControls;
 using EVTELIN.UIs.ViewModel;
 using System.Windows;

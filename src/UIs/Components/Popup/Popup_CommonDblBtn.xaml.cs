@@ -1,8 +1,5 @@
-using EVTELIN.Src.Info;
-using EVTELIN.Src.Log;
-using EVTELIN.Src.Util;
-using EVTELIN.UIs.Comn.EventHandlers;
-using EVTELIN.UIs.Comn.Util;
+using static EVTELIN.Src.Util;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.CustomControls;
 using EVTELIN.UIs.ViewModel;
 using System;

@@ -1,4 +1,4 @@
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel.Register;
 using System;
 using System.Windows;

@@ -1,5 +1,5 @@
 using EVTELIN.UIs.Comn;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
 using System.Security;
 using System.Windows;

@@ -1,5 +1,6 @@
 using EVTELIN.Src.Printing;
-using EVTELIN.UIs.Comn.EventHandlers;
+using EVTELIN.Src.Printing.Printer;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.CustomControls;
 using EVTELIN.UIs.ViewModel;
 using System;
@@ -43,13 +44,13 @@ namespace EVTELIN.UIs.Components.Popup
                         // The COM tab drops the driver name so the saved setting holds a single
                         // target.
                         vm.PrinterDriver = "";
-                        vm._connectorType = Printer.ConnectorType.COM;
+                        vm._connectorType = ConnectorType.COM;
                         break;
 
                     case 3:
                         // The driver tab drops the port for the same reason.
                         vm.PrinterPort = "";
-                        vm._connectorType = Printer.ConnectorType.DRIVER;
+                        vm._connectorType = ConnectorType.DRIVER;
                         break;
                 }
             }
@@ -61,7 +62,7 @@ namespace EVTELIN.UIs.Components.Popup
 
             // The tab is switched before the handler is attached, so restoring a saved driver
             // config does not blank its name.
-            if (tmp._connectorType == Printer.ConnectorType.DRIVER)
+            if (tmp._connectorType == ConnectorType.DRIVER)
                 tabPrinterType.SelectedIndex = 3;
 
             // Remove-then-add keeps one subscription even if Loaded fires more than once.

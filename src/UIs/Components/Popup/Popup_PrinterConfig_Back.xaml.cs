@@ -1,5 +1,6 @@
 using EVTELIN.Src.Printing;
-using EVTELIN.UIs.Comn.EventHandlers;
+using EVTELIN.Src.Printing.Printer;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.CustomControls;
 using EVTELIN.UIs.ViewModel;
 using System;
@@ -43,13 +44,13 @@ namespace EVTELIN.UIs.Components.Popup
                         // Choosing the COM tab clears the driver name so only one connection
                         // target stays set.
                         vm.PrinterDriver = "";
-                        vm._connectorType = Printer.ConnectorType.COM;
+                        vm._connectorType = ConnectorType.COM;
                         break;
 
                     case 3:
                         // Choosing the driver tab clears the port for the same reason.
                         vm.PrinterPort = "";
-                        vm._connectorType = Printer.ConnectorType.DRIVER;
+                        vm._connectorType = ConnectorType.DRIVER;
                         break;
                 }
             }
@@ -61,7 +62,7 @@ namespace EVTELIN.UIs.Components.Popup
 
             // Selecting tab 3 here runs before the handler is attached below, so the saved driver
             // name is not cleared on load.
-            if (tmp._connectorType == Printer.ConnectorType.DRIVER)
+            if (tmp._connectorType == ConnectorType.DRIVER)
                 tabPrinterType.SelectedIndex = 3;
 
             // Removing first keeps a repeated Loaded from attaching the handler twice.

@@ -1,11 +1,6 @@
 using EVTELIN.Src.Comn;
-using EVTELIN.Src.Data.Response.Order;
-using EVTELIN.Src.Definition;
-using EVTELIN.Src.NetworkUtils;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.ViewModel;
-using EVTELIN.UIs.ViewModel.Main;
-using EVTELIN.UIs.ViewModel.Order;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,5 @@
 using System.Windows;
-using EVTELIN.UIs.Comn.EventHandlers;
+using static EVTELIN.UIs.Comn.EventHandlers;
 using EVTELIN.UIs.CustomControls;
 
 namespace EVTELIN.UIs.Components.Popup

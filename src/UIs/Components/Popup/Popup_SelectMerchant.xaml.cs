@@ -1,5 +1,4 @@
 using EVTELIN.Src.Comn;
-using EVTELIN.UIs.ViewModel.Popup;
 using System;
 using System.Windows;
 using System.Windows.Controls;

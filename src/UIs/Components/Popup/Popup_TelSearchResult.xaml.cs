@@ -1,7 +1,7 @@
 namespace EVTELIN.UIs.Components.Popup
 {
     using EVTELIN.Src.Items;
-    using EVTELIN.UIs.Comn.EventHandlers;
+    using static EVTELIN.UIs.Comn.EventHandlers;
     using EVTELIN.UIs.CustomControls;
     using EVTELIN.UIs.ViewModel;
     using System.Collections.Generic;

@@ -1018,6 +1018,9 @@ namespace EVTELIN.UIs.ViewModel.Register
             {
                 if (res.isSuccess())
                 {
+                    // 인증이 끝났으므로 5분 카운트다운을 멈춘다
+                    stopWatch.Stop();
+                    timer.Stop();
                     // closepopup
                     closePopup();
                     SendNextView();
