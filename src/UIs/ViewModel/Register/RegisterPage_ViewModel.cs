@@ -23,25 +23,23 @@ namespace EVTELIN.UIs.ViewModel.Register
 {
     public class RegisterPage_ViewModel : PageViewModelBase
     {
-        /// <summary>
-        /// These two views are static so the same instances are shared by RegisterViewList and
-        /// RegisterAgainViewList and by every instance of this view model.
-        /// </summary>
-        private static readonly RegisterInfo_view registerInfo_View = new RegisterInfo_view();
-        private static readonly RegisterTerms_view registerTerms_View = new RegisterTerms_view();
         private UserControl[] viewList;
 
+        /// <summary>
+        /// Every instance of this view model builds its own views, so a new RegisterPage never
+        /// gets a view that an earlier page still hosts.
+        /// </summary>
         private readonly UserControl[] RegisterViewList = {
-            registerInfo_View,
+            new RegisterInfo_view(),
             new RegisterStep1_view(),
             new RegisterStep2_view(),
-            registerTerms_View,
+            new RegisterTerms_view(),
             new RegisterStep3_view(),
             new RegisterStep4_view(),
             new RegisterDone_view()
         };
         private readonly UserControl[] RegisterAgainViewList = {
-            registerInfo_View,
+            new RegisterInfo_view(),
             new RegisterStep1_view(),
             new RegisterAgain_view(),
             new RegisterAgainStep2_view(),
