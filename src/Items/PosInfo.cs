@@ -260,12 +260,12 @@ namespace EVTELIN.Src.Dto {
         }
 
         /// <summary>
-        /// Adds a saved printer unless one with the same COM port or driver name is already listed;
-        /// an empty port or driver, or a null setting, is ignored.
+        /// Adds a saved printer unless one with the same port (COM, LPT or USB) or driver name is
+        /// already listed; an empty port or driver, or a null setting, is ignored.
         /// </summary>
         public void SyncPrinterWithConfig(PrinterSetting setting) {
             if (setting != null) {
-                if(setting.connectorType == ConnectorType.COM) {
+                if(setting.connectorType != ConnectorType.DRIVER) {
                     if (string.IsNullOrEmpty(setting.PrinterPort)) { return; }
                     if (!SavedPrinterList.Any(x => x.Setting.PrinterPort == setting.PrinterPort)) {
                         SavedPrinterList.Add(PrinterFactory.CreatePrinter(setting));

@@ -78,7 +78,6 @@ namespace EVTELIN.Src.Printing
                     printCommad.FontNormal();
                     printCommad.PrintLine(StringHandler.CenterPadPrintString("승 인 번 호:", i.otc) ?? "");
                     printCommad.PrintLine(StringHandler.CenterPadPrintString("승 인 일 시 :", Util.ConvertToDateString(i.payDate, "yyyy-MM-dd HH:mm:ss")) ?? "");
-                    printCommad.PrintLine("승 인 일 시 :" +Util.ConvertToDateString(i.payDate, "yyyy-MM-dd HH:mm:ss"));
                 }
                 else
                 {

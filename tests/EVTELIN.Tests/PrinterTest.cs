@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using EVTELIN.Src.Comn;
+using EVTELIN.Src.Dto;
 using EVTELIN.Src.Printing;
 using EVTELIN.Src.Printing.Printer;
 using NUnit.Framework;
@@ -55,6 +57,22 @@ namespace EVTELIN.Test
             Assert.That(new PrinterSetting { PrinterPort = "", PrinterDriver = "EPSON TM-T82" }.connectorType, Is.EqualTo(ConnectorType.DRIVER));
             Assert.That(new PrinterSetting { PrinterPort = "USB001", PrinterDriver = "" }.connectorType, Is.EqualTo(ConnectorType.USB));
             Assert.That(new PrinterSetting().connectorType, Is.EqualTo(ConnectorType.USB));
+        }
+
+        [Test]
+        public void StartUpReloadRestoresPortAndDriverPrintersOnce()
+        {
+            // The saved list as ConfigUtil hands it on at start. (A USB printer asks Windows' SetupAPI
+            // for its device, which Mono has not.)
+            var info = new PosInfo();
+            info.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "COM3", BaudRate = 9600 });
+            info.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "LPT1" });
+            info.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "LPT1" });
+            info.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "", PrinterDriver = "EPSON TM-T82" });
+            info.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "" });
+
+            Assert.That(info.SavedPrinterList.Select(p => p.Setting.connectorType),
+                Is.EqualTo(new[] { ConnectorType.COM, ConnectorType.LPT, ConnectorType.DRIVER }));
         }
 
         [Test]

@@ -139,6 +139,26 @@ namespace EVTELIN.Test
         }
 
         [Test]
+        public void GiftCertificateReceiptHasNoInstallmentAndOneApprovalTime()
+        {
+            var item = new PrintItem
+            {
+                amount = 5000,
+                installment = Message.CAPTION_PAYINFULL,
+                otc = "222",
+                payDate = Util.getDateStringForPrint("20240305140900"),
+                cardsaName = "온누리 상품권",
+            };
+
+            List<string> text = Text(PrintsFactory.Receipt(item, Setting));
+
+            Assert.That(Row(text, "온누리 상품권"), Does.EndWith(" 5,000"));
+            Assert.That(Row(text, "승 인 번 호:"), Does.EndWith(" 222"));
+            Assert.That(Row(text, "승 인 일 시 :"), Does.EndWith(" 2024-03-05 14:09:00"));
+            Assert.That(text, Has.None.StartsWith("가맹점 번호"));
+        }
+
+        [Test]
         public void CancelReceiptNegatesEveryAmount()
         {
             // A split payment cancelled from the order page: card 10,000 and gift certificate 5,000.

@@ -19,8 +19,9 @@ namespace EVTELIN.UIs.ViewModel
 
         #region Variable
         /// <summary>
-        /// Set only by the edit constructor for COM and DRIVER printers. In register mode it keeps
-        /// its default value, which decides which check SavePrinter applies.
+        /// Picks which blank-field check runs: DRIVER for a driver printer, COM for any port
+        /// printer (COM, LPT, USB). The edit constructor and the popup's tabs set it; in register
+        /// mode it starts at its default value.
         /// </summary>
         public EVTELIN.Src.Printing.Printer.ConnectorType _connectorType;
         private int printerIndex;
@@ -297,18 +298,18 @@ namespace EVTELIN.UIs.ViewModel
             PrinterName = printer.PrinterName;
             PrinterUsed = printer.PrinterUsed;
             PrinterCommand = printer.PrinterCommand;
-            // Print flags and quantities are loaded only for COM printers. Driver printers keep
-            // the defaults, true and 1, which EditPrinter will then save.
-            if (printer.connectorType == ConnectorType.COM)
+            // Print flags and quantities are loaded for every printer; the port for every printer
+            // that is not a driver printer.
+            ReceiptPrint = printer.PrintReceipt;
+            OrderReceiptPrint = printer.PrintOrderReceipt;
+            OrderSheetPrint = printer.PrintOrderSheet;
+            ReceiptPrintQuantity = printer.PrintReceiptQuantity;
+            OrderReceiptPrintQuantity = printer.PrintOrderReceiptQuantity;
+            OrderSheetPrintQuantity = printer.PrintOrderSheetQuantity;
+            if (printer.connectorType != ConnectorType.DRIVER)
             {
                 PrinterPort = printer.PrinterPort;
                 BaudRate = printer.BaudRate;
-                ReceiptPrint = printer.PrintReceipt;
-                OrderReceiptPrint = printer.PrintOrderReceipt;
-                OrderSheetPrint = printer.PrintOrderSheet;
-                ReceiptPrintQuantity = printer.PrintReceiptQuantity;
-                OrderReceiptPrintQuantity = printer.PrintOrderReceiptQuantity;
-                OrderSheetPrintQuantity = printer.PrintOrderSheetQuantity;
                 _connectorType = ConnectorType.COM;
             }
             if(printer.connectorType == ConnectorType.DRIVER)

@@ -26,8 +26,8 @@ namespace EVTELIN.UIs.Components.Popup
         }
 
         /// <summary>
-        /// Only TabIndex 0 and 3 map to a connector type; other tabs keep the current type and
-        /// fields.
+        /// The port tabs (COM, LPT, USB: TabIndex 0 to 2) drop the driver and take the port check;
+        /// the driver tab (3) drops the port and takes the driver check.
         /// </summary>
         private void tabPrinterType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -41,7 +41,9 @@ namespace EVTELIN.UIs.Components.Popup
                 switch (index)
                 {
                     case 0:
-                        // The COM tab drops the driver name so the saved setting holds a single
+                    case 1:
+                    case 2:
+                        // A port tab drops the driver name so the saved setting holds a single
                         // target.
                         vm.PrinterDriver = "";
                         vm._connectorType = ConnectorType.COM;
