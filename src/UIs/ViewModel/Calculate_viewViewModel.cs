@@ -1326,8 +1326,8 @@ namespace EVTELIN.UIs.ViewModel
             int index = Convert.ToInt32(item);
             OrderListItem orderItem = orderList[index];
             // Orders with an entry channel other than "000" or empty are printed from the server's
-            // menu order through PrintCancelReceipt. Other orders print a card receipt built
-            // locally.
+            // menu order: a paid order its receipt, a cancelled one (isCancel "Y") its cancel
+            // receipt. Other orders print a card receipt built locally.
             if (!string.IsNullOrEmpty(orderItem.entryChannel) && !orderItem.entryChannel.Equals("000"))
             {
                 APICaller.SendCallAsync<GetMenuOrder_Res>(
@@ -1347,7 +1347,10 @@ namespace EVTELIN.UIs.ViewModel
                             ThreadPool.QueueUserWorkItem(
                                 delegate (Object THREADCONTEXT)
                                 {
-                                    Util.printManager.PrintCancelReceipt(res.menuOrder);
+                                    if ("Y".Equals(orderItem.isCancel))
+                                        Util.printManager.PrintCancelReceipt(res.menuOrder);
+                                    else
+                                        Util.printManager.PrintReceipt(res.menuOrder);
                                 }
                             );
 

@@ -1272,6 +1272,8 @@ namespace EVTELIN.UIs.ViewModel
             // Later order-list, number-change and cancel requests use this customer, so it must be
             // set before the detail view appears.
             currentCustSeq = searchRes.custSeq;
+            // The customer shown before keeps no orders on this customer's detail view.
+            custOrderList = null;
             CustTelNo = EncUtill.getAESDecString(searchRes.custTelNo);            
             CustTelNo = Util.GetTelNoFormattedString(CustTelNo);
 

@@ -41,8 +41,7 @@ namespace EVTELIN.UIs.Views
         private void DataGridCell_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             DataGridCell datagridCell = sender as DataGridCell;
-            // DisplayIndex follows the on-screen column order, so reordering columns changes which
-            // column skips the detail popup.
+            // The grid's columns cannot be reordered, so DisplayIndex 4 is always the print column.
             int headerNameNum = datagridCell.Column.DisplayIndex;
             var dataGridRow = DataGridRow.GetRowContainingElement(datagridCell);
             int index = dataGridRow.GetIndex();
