@@ -50,16 +50,13 @@ namespace CefSharp
 
     public class JavascriptObjectRepository
     {
-        private readonly Dictionary<string, object> objects = new Dictionary<string, object>();
-
         public JavascriptBindingSettings Settings { get; } = new JavascriptBindingSettings();
 
         /// <summary>
-        /// Keeps the object under its script name; without a renderer no page calls it.
+        /// Without a renderer no page calls the object, so nothing is kept.
         /// </summary>
         public void Register(string name, object objectToBind, bool isAsync = false, BindingOptions options = null)
         {
-            objects[name] = objectToBind;
         }
     }
 
@@ -142,11 +139,11 @@ namespace CefSharp.Wpf.Experimental
 {
     public class WpfImeKeyboardHandler
     {
-        private readonly CefSharp.Wpf.ChromiumWebBrowser owner;
-
+        /// <summary>
+        /// Without a renderer there is no text input to hand on, so the browser is not kept.
+        /// </summary>
         public WpfImeKeyboardHandler(CefSharp.Wpf.ChromiumWebBrowser owner)
         {
-            this.owner = owner;
         }
     }
 }

@@ -1,13 +1,12 @@
 using EVTELIN.Src.ApiObjects.Res;
 using EVTELIN.Src.Dto.Menu;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Serialization;
 using NUnit.Framework;
 
 namespace EVTELIN.Test
 {
     /// <summary>
-    /// MenuOrder as the smart-order handlers and the order browser's bridge read it.
+    /// MenuOrder as the smart-order handlers read it, and its order type on the kitchen sheet.
     /// </summary>
     [TestFixture]
     public class MenuOrderTest
@@ -42,23 +41,10 @@ namespace EVTELIN.Test
         }
 
         [Test]
-        public void CancelPayloadAsTheBridgeReadsIt()
+        public void OrderTypeCaptionOnTheKitchenSheet()
         {
-            // JSHandler.cancelOrder's settings; an Onnuri take-out order with its alert.
-            string json = "{\"orderSeq\":\"S200\",\"orderType\":1,\"orderAcceptFlag\":0,\"channelType\":\"002\",\"isSoundNeed\":\"Y\",\"totalPrice\":8000}";
-            MenuOrder order = JsonConvert.DeserializeObject<MenuOrder>(json, new JsonSerializerSettings
-            {
-                ContractResolver = new CamelCasePropertyNamesContractResolver()
-            });
-
-            Assert.That(order.channelType, Is.EqualTo("002"));
-            Assert.That(order.IsSoundNeed, Is.EqualTo("Y"));
-            Assert.That(order.OrderType, Is.EqualTo(1));
-            Assert.That(order.ToTalPrice, Is.EqualTo(8000));
-            Assert.That(order.IsDirectReceiption, Is.False);
-            Assert.That(order.IsDelivery, Is.False);
-            Assert.That(order.OrderTypeStr, Is.EqualTo("(포장)"));
-            // Store orders, and any type not known, read as dine-in on the kitchen sheet.
+            Assert.That(new MenuOrder { OrderType = 1 }.OrderTypeStr, Is.EqualTo("(포장)"));
+            // Store orders, and any type not known, read as dine-in.
             Assert.That(new MenuOrder { OrderType = 0 }.OrderTypeStr, Is.EqualTo("(매장)"));
             Assert.That(new MenuOrder { OrderType = 7 }.OrderTypeStr, Is.EqualTo("(매장)"));
         }

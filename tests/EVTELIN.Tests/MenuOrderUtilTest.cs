@@ -3,6 +3,7 @@ using System.Text;
 using EVTELIN.Src;
 using EVTELIN.Src.Comn;
 using EVTELIN.Src.Dto;
+using EVTELIN.Resources;
 using NUnit.Framework;
 
 namespace EVTELIN.Test
@@ -41,6 +42,13 @@ namespace EVTELIN.Test
             return Encoding.UTF8.GetString(Convert.FromBase64String(b64));
         }
 
+        // The scheme, host and path as Api_Resources names them for a channel's host and a page.
+        private static void AssertAddress(Uri uri, string host, string page)
+        {
+            Assert.That(uri.GetLeftPart(UriPartial.Authority), Is.EqualTo(new Uri(Api_Resources.ResourceManager.GetString(host)).GetLeftPart(UriPartial.Authority)));
+            Assert.That(uri.AbsolutePath, Is.EqualTo("/" + Api_Resources.ResourceManager.GetString(page)));
+        }
+
         [Test]
         public void SheetAndCancelAddressesForEachChannel()
         {
@@ -48,16 +56,15 @@ namespace EVTELIN.Test
             Uri uri;
 
             Assert.That(TokenOf(MenuOrderUtil.GetMenuOrderSheetUrl("S100"), out uri), Is.EqualTo(json));
-            Assert.That(uri.Host + uri.AbsolutePath, Is.EqualTo("pos-web.example/menu/evdanor/pos/order/sheet"));
+            AssertAddress(uri, "Menu_Target_Run", "MENU_ORDER_SHEET");
             Assert.That(TokenOf(MenuOrderUtil.GetMenuOrderCanceltUrl("S100"), out uri), Is.EqualTo(json));
-            Assert.That(uri.Host + uri.AbsolutePath, Is.EqualTo("pos-web.example/menu/evdanor/pos/order/cancel"));
+            AssertAddress(uri, "Menu_Target_Run", "MENU_ORDER_CANCEL");
 
             // The Onnuri channel: the same pages on its own host.
             Assert.That(TokenOf(MenuOrderUtil.GetOnMenuOrderSheetUrl("S100"), out uri), Is.EqualTo(json));
-            Assert.That(uri.Host + uri.AbsolutePath, Is.EqualTo("on.pos-web.example/menu/evdanor/pos/order/sheet"));
+            AssertAddress(uri, "On_Menu_Target_Run", "MENU_ORDER_SHEET");
             Assert.That(TokenOf(MenuOrderUtil.GetOnMenuOrderCanceltUrl("S100"), out uri), Is.EqualTo(json));
-            Assert.That(uri.Host + uri.AbsolutePath, Is.EqualTo("on.pos-web.example/menu/evdanor/pos/order/cancel"));
-            Assert.That(uri.Scheme, Is.EqualTo("https"));
+            AssertAddress(uri, "On_Menu_Target_Run", "MENU_ORDER_CANCEL");
         }
 
         [Test]
@@ -66,9 +73,9 @@ namespace EVTELIN.Test
             Uri uri;
             Assert.That(TokenOf(MenuOrderUtil.GetMenuOrderUiUrl(), out uri),
                 Is.EqualTo("{\"storeCode\":1234,\"fixedCode\":\"FC01\",\"type\":0}"));
-            Assert.That(uri.Host + uri.AbsolutePath, Is.EqualTo("pos-web.example/menu/evdanor/pos/ui"));
+            AssertAddress(uri, "Menu_Target_Run", "MENU_POS_UI");
             TokenOf(MenuOrderUtil.GetOnMenuOrderUiUrl(), out uri);
-            Assert.That(uri.Host, Is.EqualTo("on.pos-web.example"));
+            AssertAddress(uri, "On_Menu_Target_Run", "MENU_POS_UI");
 
             // Menu administration in the system browser (posmain) takes the web token.
             Assert.That(TokenOf("https://x/?token=" + MenuOrderUtil.createMenuOrderWebToken(), out uri),

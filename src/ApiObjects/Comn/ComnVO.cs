@@ -2,8 +2,9 @@ namespace EVTELIN.Src.ApiObjects.Comn
 {
     /// <summary>
     /// Base of every request. Each non-null property goes out as a form field of the same name
-    /// (Extensions.ToNameValueCollection). APICaller stamps the three fields below on every call
-    /// except the app-info request, so a bare instance is a request with no fields of its own.
+    /// (Extensions.ToNameValueCollection). APICaller stamps appKeyID and a placeholder deviceID on
+    /// every call except the app-info request (Init_Req sets its own); login and QR open/reopen get
+    /// the real deviceID and tempDeviceID. A bare instance is a request with no fields of its own.
     /// </summary>
     public class ComnVO
     {

@@ -119,7 +119,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty odHtStartDtProperty =
-            DependencyProperty.Register("odHtStartDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(DateTime.Today));
+            DependencyProperty.Register("odHtStartDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
 
         public DateTime odHtStartDt
         {
@@ -129,7 +129,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty odHtEndDtProperty =
-            DependencyProperty.Register("odHtEndDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(DateTime.Today));
+            DependencyProperty.Register("odHtEndDt", typeof(DateTime), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
 
         public DateTime odHtEndDt
         {
@@ -193,7 +193,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty HasNextPageProperty =
-            DependencyProperty.Register("HasNextPage", typeof(bool), typeof(Membership_InfoList), new FrameworkPropertyMetadata(false));
+            DependencyProperty.Register("HasNextPage", typeof(bool), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
 
         public bool HasNextPage
         {
@@ -203,7 +203,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty RowIndexProperty =
-            DependencyProperty.Register("RowIndex", typeof(int), typeof(Membership_InfoList), new FrameworkPropertyMetadata(0));
+            DependencyProperty.Register("RowIndex", typeof(int), typeof(Membership_InfoList), new FrameworkPropertyMetadata(null));
 
         public int RowIndex
         {

@@ -80,7 +80,7 @@ namespace EVTELIN.UIs.Components
 
 
         public static readonly DependencyProperty HasMoreStatisticsProperty =
-            DependencyProperty.Register("HasMoreStatistics", typeof(bool), typeof(Membership_StatisticsList), new FrameworkPropertyMetadata(false));
+            DependencyProperty.Register("HasMoreStatistics", typeof(bool), typeof(Membership_StatisticsList), new FrameworkPropertyMetadata(null));
 
         public bool HasMoreStatistics
         {

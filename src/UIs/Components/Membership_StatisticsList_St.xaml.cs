@@ -100,7 +100,7 @@ namespace EVTELIN.UIs.Components
         }
 
         public static readonly DependencyProperty HasMoreStatisticsProperty = DependencyProperty.Register("HasMoreStatistics", typeof(bool), typeof(Membership_StatisticsList_St),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
         public bool HasMoreStatistics
         {
             get { return (bool)GetValue(HasMoreStatisticsProperty); }

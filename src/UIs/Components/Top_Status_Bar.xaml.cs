@@ -25,7 +25,7 @@ namespace EVTELIN.UIs.Components
 
         private static readonly DependencyProperty statusLabelVisibleProperty =
             DependencyProperty.Register("statusLabelVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
 
         public bool statusLabelVisible
         {
@@ -35,7 +35,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty KeyPadOpenProperty = DependencyProperty.Register
             ("KeyPadOpen", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
         public bool KeyPadOpen
         {
             get { return (bool)GetValue(KeyPadOpenProperty); }
@@ -44,7 +44,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty titleLogoVisibleProperty =
             DependencyProperty.Register("titleLogoVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
         public bool titleLogoVisible
         {
             get { return (bool)GetValue(titleLogoVisibleProperty); }
@@ -53,7 +53,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty logoutBtnVisibleProperty =
             DependencyProperty.Register("logoutBtnVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
 
         public bool logoutBtnVisible
         {
@@ -63,7 +63,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty refreshBtnVisibleProperty =
             DependencyProperty.Register("refreshBtnVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
 
         public bool refreshBtnVisible
         {
@@ -100,7 +100,7 @@ namespace EVTELIN.UIs.Components
 
         public static readonly DependencyProperty testVisibleProperty =
             DependencyProperty.Register("testVisible", typeof(bool), typeof(Top_Status_Bar),
-            new FrameworkPropertyMetadata(false));
+            new FrameworkPropertyMetadata(null));
 
         public bool testVisible
         {
