@@ -1,13 +1,11 @@
 // Stand-in for System.Windows.Interactivity (the Blend SDK behaviors; not served here).
 // Behavior<T> with what the program's two behaviours use: AssociatedObject, OnAttached and
-// OnDetaching, run by Attach and Detach (compiled into this program).
-using System;
-
+// OnDetaching (compiled into this program). No XAML of the program attaches a behaviour.
 namespace System.Windows.Interactivity
 {
     public abstract class Behavior<T> : DependencyObject where T : DependencyObject
     {
-        protected T AssociatedObject { get; private set; }
+        protected T AssociatedObject { get; }
 
         /// <summary>
         /// Called after AssociatedObject is set.
@@ -21,22 +19,6 @@ namespace System.Windows.Interactivity
         /// </summary>
         protected virtual void OnDetaching()
         {
-        }
-
-        public void Attach(DependencyObject associatedObject)
-        {
-            if (!(associatedObject is T target))
-            {
-                throw new InvalidOperationException(GetType().Name + " cannot be attached to " + associatedObject.GetType().Name);
-            }
-            AssociatedObject = target;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
         }
     }
 }
