@@ -431,7 +431,6 @@ namespace EVTELIN.Src.Comn
                                 // failed reply.
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Action(delegate
                                 {
-                                    ((PosMain)Application.Current.MainWindow).showErrorPopup(res.resultMsg, res.resultCode);
                                     UiUtill.closeLoadingPopup();
                                 }));
                                 // The callback gets the failed reply here too, so handlers of this
