@@ -600,8 +600,8 @@ namespace EVTELIN
 
 
         /// <summary>
-        /// There is no IsEnabled guard here. Each call adds another timer_Tick subscription, and
-        /// timer_Tick removes only one of them.
+        /// However often it is called, timer_Tick stays subscribed once, so the reset runs once
+        /// and StopOrderRefreshTimer removes it.
         /// </summary>
         private void StartOrderRefreshTimer()
         {
@@ -613,6 +613,7 @@ namespace EVTELIN
             // Three minutes after a payment request, waiting orders are reset unless the payment
             // finishes first.
             timer.Interval = TimeSpan.FromMinutes(ORDER_REFRESH_TICKMINUTE);
+            timer.Tick -= timer_Tick;
             timer.Tick += timer_Tick;
             timer.IsEnabled = true;
             timer.Start();
@@ -1667,7 +1668,7 @@ namespace EVTELIN
                 {
                     // If the same resource key is requested again, the existing reader and player
                     // are reused. The count and the start time are reset, and the sound is rewound
-                    // to the beginning.
+                    // to the beginning; this play counts as the first, as below.
                     if (strPreNotificationSound == strSoundResource)
                     {
                         //중지된 사운드인경우
@@ -1675,6 +1676,7 @@ namespace EVTELIN
                         timetick = DateTime.Now.Ticks;
                         audioFile.Position = 0;
                         notificationSound.Play();
+                        playcount++;
                         return;
                     } else
                     {
@@ -1836,11 +1838,10 @@ namespace EVTELIN
             Util.consoleLog("PlayCancelNotificationSoundOnce Called!!");
             try
             {
-                // The flag is set even when the method returns early. The looping alert then stays
-                // paused until the running one-shot ends.
+                // The looping alert stays paused until the one-shot ends. A cancel sound asked for
+                // while another one-shot plays is dropped by ChangeNotificationSoundOnce, but the
+                // order is still removed from the lists below.
                 soundtempStop = true;
-                if (notificationSoundOnce != null && notificationSoundOnce.PlaybackState == PlaybackState.Playing)
-                    return;
                 if (notificationSound != null && notificationSound.PlaybackState == PlaybackState.Playing) //evdanor off!!
                     notificationSound.Stop();
 
