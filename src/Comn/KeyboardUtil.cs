@@ -7,7 +7,7 @@ namespace EVTELIN.Src.Comn {
     /// </summary>
     public class KeyboardUtil {
 
-        private static readonly Regex _regex = new Regex("[0-9]");
+        private static readonly Regex _regex = new Regex("^[0-9]+$");
 
         /// <summary>
         /// Returns true when the key should be blocked: digits, Back, Ctrl+V, arrows, Delete and
@@ -35,7 +35,7 @@ namespace EVTELIN.Src.Comn {
         }
 
         /// <summary>
-        /// True if the text holds at least one digit anywhere; "a1" passes.
+        /// True if the text is digits only; "a1" and "" fail.
         /// </summary>
         public static bool IsTextAllowed(string text) {
             return _regex.IsMatch(text);
