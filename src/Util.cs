@@ -84,8 +84,8 @@ namespace EVTELIN.Src
 
             FileVersionInfo fi = FileVersionInfo.GetVersionInfo(Location);
             string rtStr = string.Empty;
-            if (fi.FileVersion != string.Empty)
-                rtStr = fi.FileVersion.Substring(0, 5);
+            if (!string.IsNullOrEmpty(fi.FileVersion))
+                rtStr = string.Format("{0}.{1}.{2}", fi.FileMajorPart, fi.FileMinorPart, fi.FileBuildPart);
             else
                 rtStr = "2.4.4";
 
