@@ -241,7 +241,7 @@ namespace EVTELIN.Src
         {
             return Regex.Replace(
                 value,
-                @"\\u(?<Value>[a-zA-Z0-9]{4})",
+                @"\\u(?<Value>[0-9a-fA-F]{4})",
                 m =>
                 {
                     return ((char)int.Parse(m.Groups["Value"].Value, NumberStyles.HexNumber)).ToString();
