@@ -53,9 +53,8 @@ namespace EVTELIN.UIs.Pages
         private void Page_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             FrameworkElement element = e.Source as FrameworkElement;
-            // Any click whose source is not named "root" closes the keypad and returns early, so
-            // the text-box checks below run only for "root".
-            if (!"root".Equals(element.Name))
+            // A click on the page itself ("root") closes the keypad and stops there.
+            if ("root".Equals(element?.Name))
             {
                 ((PosMain)Application.Current.MainWindow).KeyPadOpen(false);
                 return;
