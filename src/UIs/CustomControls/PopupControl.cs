@@ -22,17 +22,15 @@ namespace EVTELIN.UIs.CustomControls
 
         public PopupControl()
         {
-            // Only the parameterless constructor sets the navigation service; after the other
-            // constructors GoMainButton_Click hits a null reference.
             navigationService = App.Navigation;
         }
 
-        public PopupControl(Action clickAction)
+        public PopupControl(Action clickAction) : this()
         {
             action = clickAction;
         }
 
-        public PopupControl(Action clickAction, Action cancelAction)
+        public PopupControl(Action clickAction, Action cancelAction) : this()
         {
             action = clickAction;
             this.cancelAction = cancelAction;
@@ -67,6 +65,7 @@ namespace EVTELIN.UIs.CustomControls
             _parent.IsEnabled = false;
 
             _hideRequest = false;
+            _result = false;
             // Nested message pump: the background-priority Invoke lets input and rendering run
             // while the caller waits, and Sleep(20) keeps the loop from spinning flat out.
             while (!_hideRequest)
@@ -124,7 +123,7 @@ namespace EVTELIN.UIs.CustomControls
         }
 
         /// <summary>
-        /// A click on the backdrop closes the dialog and keeps the last _result, which starts as
+        /// A click on the backdrop closes the dialog and keeps _result, which each show starts as
         /// false.
         /// </summary>
         protected void Border_PreviewMouseDown(object sender, MouseButtonEventArgs e) => HideHandlerDialog();
