@@ -22,6 +22,8 @@ namespace EVTELIN.UIs.Components.Popup
             // The address is set after the browser is attached, so loading starts with the browser
             // already in the popup's visual tree.
             browser.Address = contentUrl;
+            // Each popup is built anew, so its browser is released once it leaves the page.
+            Unloaded += (s, e) => browser.Dispose();
         }
     }
 }

@@ -28,6 +28,8 @@ namespace EVTELIN.UIs.Components.Popup
 
             Browser.Content = browser;
             browser.Address = contentUrl;
+            // Each popup is built anew, so its browser is released once it leaves the page.
+            Unloaded += (s, e) => browser.Dispose();
 
         }
     }
