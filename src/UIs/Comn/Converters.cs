@@ -35,9 +35,9 @@ namespace EVTELIN.UIs.Comn {
 		public object Convert(object value, Type targetType, object parameter,
 			   CultureInfo culture) {
 			if (value is bool) {
-				return ((bool)value) ? 308 : 358;
+				return ((bool)value) ? 308d : 358d;
 			} else {
-				return 358;
+				return 358d;
 			}
 		}
 
