@@ -67,11 +67,10 @@ namespace EVTELIN.UIs.Views
                 statusFlag = this.tbtnSmartOrder.IsChecked == true? 1: 0,
             };
 
-            // There is no callback, so a failed request leaves the toggle showing a state the
-            // server never accepted.
+            // A change the server rejects puts the toggle back to the state the server kept.
             APICaller.SendCallAsync<Common_Res>(
                 APIName.API_CHANGE_SMARTORDER_STATUS, req,
-                null
+                res => { if (!res.isSuccess()) Dispatcher.Invoke(() => { ((Main_NM_viewViewModel)DataContext).SmartOrderState = req.statusFlag != 1; }); }
                 ,""
             );
         }
@@ -90,7 +89,7 @@ namespace EVTELIN.UIs.Views
 
             APICaller.SendCallAsync<Common_Res>(
                 APIName.API_CHANGE_DELIVERY_STATUS, req,
-                null
+                res => { if (!res.isSuccess()) Dispatcher.Invoke(() => { ((Main_NM_viewViewModel)DataContext).DeliveryState = req.statusFlag != 1; }); }
                 ,""
             );
         }
