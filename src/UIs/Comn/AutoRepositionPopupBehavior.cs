@@ -13,6 +13,7 @@ namespace EVTELIN.UIs.Comn {
 	/// </summary>
 	public class AutoRepositionPopupBehavior : Behavior<Popup> {
 		const int WM_MOVING = 534;
+		HwndSource _source;
 
 		DependencyObject GetTopmostParent(DependencyObject element) {
 			var p = element;
@@ -29,6 +30,12 @@ namespace EVTELIN.UIs.Comn {
 			// The hook is added on Loaded because the window handle and PlacementTarget must
 			// already exist.
 			AssociatedObject.Loaded += gp;
+		}
+
+		protected override void OnDetaching() {
+			AssociatedObject.Loaded -= gp;
+			_source?.RemoveHook(HwndMessageHook);
+			base.OnDetaching();
 		}
 
 		private IntPtr HwndMessageHook(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam, ref bool bHandled) {
@@ -58,8 +65,10 @@ namespace EVTELIN.UIs.Comn {
 				var source = HwndSource.FromHwnd(helper.Handle);
 
 				if (source != null) {
-					// Each Loaded event adds another hook, and the hook is never removed.
+					// A later Loaded replaces the hook rather than adding another; detaching removes it.
+					source.RemoveHook(HwndMessageHook);
 					source.AddHook(HwndMessageHook);
+					_source = source;
 				}
 			}
 		}

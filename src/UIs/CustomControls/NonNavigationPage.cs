@@ -9,9 +9,13 @@ namespace EVTELIN.UIs.CustomControls
     {
         /// <summary>
         /// The handler is attached on Loaded because NavigationService is null until the page sits
-        /// in a frame. Each Loaded adds it again.
+        /// in a frame. A later Loaded takes the earlier one off first, so it is attached once.
         /// </summary>
-        public NonNavigationPage() => Loaded += (a, b) => NavigationService.Navigating += new NavigatingCancelEventHandler(NavigationService_Navigating);
+        public NonNavigationPage() => Loaded += (a, b) =>
+        {
+            NavigationService.Navigating -= NavigationService_Navigating;
+            NavigationService.Navigating += new NavigatingCancelEventHandler(NavigationService_Navigating);
+        };
 
         private void NavigationService_Navigating(object sender, NavigatingCancelEventArgs e)
         {
