@@ -157,10 +157,9 @@ namespace EVTELIN.UIs.ViewModel.Register
 
         void SendNextView()
         {
-            // The bound is checked against RegisterViewList (7 views) whatever viewList is active,
-            // so on the shorter re-registration or reset lists the index can reach a position past
-            // their end; the index stops growing at 6 rather than wrapping.
-            if(currentViewIndex + 1 < RegisterViewList.Length)
+            // The bound is the active list's length, so on the last view of any list the index
+            // stays there rather than passing its end.
+            if(currentViewIndex + 1 < viewList.Length)
             {
                 currentViewIndex += 1;
             }
@@ -451,10 +450,7 @@ namespace EVTELIN.UIs.ViewModel.Register
                         // call.
                         viewList = RegisterAgainViewList;
                         TargetMerchant = res.merchant;
-                        if(res.legacyPcpos)
-                        {
-                            ReOpenFromLegacy = true;
-                        }
+                        ReOpenFromLegacy = res.legacyPcpos;
                     }
                     else
                     {
