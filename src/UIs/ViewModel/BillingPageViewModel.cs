@@ -465,9 +465,14 @@ namespace EVTELIN.UIs.ViewModel
             }
             catch (Exception e)
             {
-                // Exceptions on the pool thread are reported and swallowed, so the waiting popup
-                // opened before stays as it is.
+                // Exceptions on the pool thread are reported, then handled like a failed call: the
+                // waiting popup is closed and an error is shown.
                 App.fnExceptionSendSentry(e);
+                UiUtill.closeLoadingPopup();
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    showPopup(new Popup_CommonTitle(Message.CAPTION_ERROR_COMMON));
+                }));
             }
         }
         #endregion
@@ -591,6 +596,11 @@ namespace EVTELIN.UIs.ViewModel
             catch (Exception ex)
             {
                 App.fnExceptionSendSentry(ex);
+                UiUtill.closeLoadingPopup();
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    showPopup(new Popup_CommonTitle(Message.CAPTION_ERROR_COMMON));
+                }));
             }
         }
 
