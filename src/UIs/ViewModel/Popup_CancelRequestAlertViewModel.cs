@@ -143,6 +143,9 @@ namespace EVTELIN.UIs.ViewModel
 			catch (Exception ex)
 			{
 				App.fnExceptionSendSentry(ex);
+				UiUtill.closeLoadingPopup();
+				System.Windows.Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, 
+				new Action(() => { PopupOpen.Invoke(new Popup_CommonTitle(Message.CAPTION_ERROR_COMMON, PopupClose)); }));
 			}
 		}
 		#endregion
