@@ -96,7 +96,7 @@ namespace EVTELIN.UIs.ViewModel
 
         List<Src.Items.MmbsStatItem> _mmbsStatList;
 
-        private bool _MmsStsViewVisible = true;
+        private bool _MmsStsViewVisible = false;
 
         private bool _MmsStsStViewVisible = false;
 
