@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
@@ -1603,11 +1604,10 @@ namespace EVTELIN.UIs.ViewModel
                     }
                     else if ("S".Equals(PosInfo.MmbsType))
                     {
-                        // The coupon-use total is summed only over the rows in this response.
-                        // After "show more" it reflects the latest page alone, not every row
-                        // shown.
+                        // The coupon-use total is summed over every row shown, so after "show
+                        // more" the earlier pages count as well as this response.
                         int tempCpUseCnt = 0;
-                        foreach (MmbsStatItem item in res.mmbsStatList)
+                        foreach (MmbsStatItem item in isShowMore ? mmbsStatList.Concat(res.mmbsStatList) : res.mmbsStatList)
                         {
                             tempCpUseCnt += item.couponUseCnt;
                         }
