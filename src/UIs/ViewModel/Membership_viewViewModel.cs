@@ -976,8 +976,8 @@ namespace EVTELIN.UIs.ViewModel
         /// </summary>
         void doCancelAsync(object args)
         {
-            // Any exception is reported to Sentry and swallowed, so no popup appears. Nothing
-            // shown here closes the loading popup on that path.
+            // Any exception is reported to Sentry, then the loading popup is closed and an error
+            // is shown.
             try
             {                 
                 int result = 0;
@@ -1040,6 +1040,9 @@ namespace EVTELIN.UIs.ViewModel
             catch (Exception ex)
             {
                 App.fnExceptionSendSentry(ex);
+                UiUtill.closeLoadingPopup();
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(
+                    () => PopupOpen(new Popup_CommonTitle(Message.CAPTION_ERROR_COMMON))));
             }
         }
 
