@@ -441,13 +441,13 @@ namespace EVTELIN.UIs.ViewModel
         }
 
         /// <summary>
-        /// Fetches the next page and appends it to the current list. The counter is advanced before
-        /// the call, so it stays advanced even if the call fails.
+        /// Fetches the next page and appends it to the current list. The counter is advanced only
+        /// once the page has arrived, so after a failed call the same page is asked for again.
         /// </summary>
         private void showMoreCustomer()
         {
             MmbsCustList_Req req = new MmbsCustList_Req();
-            req.pageNo = (++custListPageNo).ToString();
+            req.pageNo = (custListPageNo + 1).ToString();
 
             APICaller.SendCallAsync<MmbsCustList_Res>(APIName.API_GET_MMBSCUSTLIST, req, (res) =>
             {
@@ -455,6 +455,7 @@ namespace EVTELIN.UIs.ViewModel
                 {
                     if (res != null)
                     {
+                        custListPageNo++;
                         HasMoreCustomer = "Y".Equals(res.isNextPage);
                         foreach (CustomerItem ci in res.mmbsCustList)
                         {
@@ -1540,10 +1541,10 @@ namespace EVTELIN.UIs.ViewModel
             if (isShowMore)
             {
                 // mmbsReqTempForShowMore is null until one fresh search has been built, so "show
-                // more" before that throws.
+                // more" before that throws. The page counter goes up only once the page has
+                // arrived, so after a failed call the same page is asked for again.
                 req = mmbsReqTempForShowMore;
-                statisticPage++;
-                mmbsReqTempForShowMore.pageNo = statisticPage.ToString();
+                mmbsReqTempForShowMore.pageNo = (statisticPage + 1).ToString();
             }
             else
             {
@@ -1622,6 +1623,7 @@ namespace EVTELIN.UIs.ViewModel
                     // change.
                     if (isShowMore)
                     {
+                        statisticPage++;
                         List<Src.Items.MmbsStatItem> list = new List<Src.Items.MmbsStatItem>();
                         list.AddRange(mmbsStatList);
                         list.AddRange(res.mmbsStatList);

@@ -19,8 +19,8 @@ namespace EVTELIN.UIs.ViewModel
 		public event PopupOpenHandler PopupOpen;
 
 		/// <summary>
-		/// Last page requested from the server, counted from 1; showMore raises it and a tab
-		/// refresh resets it.
+		/// Last page loaded from the server, counted from 1; a successful showMore raises it and a
+		/// tab refresh resets it.
 		/// </summary>
 		private int page = 1;
 
@@ -183,14 +183,15 @@ namespace EVTELIN.UIs.ViewModel
 
 		private void showMore()
 		{
-			// The page number goes up before the request is sent and is not rolled back when the
-			// call fails.
-			Notice_Req req = new Notice_Req() {pageNo = (++page).ToString()};
+			// The page number goes up only once the next page has arrived, so after a failed call
+			// the same page is asked for again.
+			Notice_Req req = new Notice_Req() {pageNo = (page + 1).ToString()};
 
 			APICaller.SendCallAsync<Notice_Res>(APIName.API_GET_NOTICELIST, req, res =>
 			{
 				if (APICaller.isSuccess(res.resultCode))
 				{
+					page++;
 					HasNextPage = "Y".Equals(res.isNextPage);
 					// A new list is built rather than appending in place, so that the changed
 					// property makes the bound list refresh. For example, 10 loaded plus 10
