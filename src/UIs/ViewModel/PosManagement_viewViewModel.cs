@@ -246,20 +246,17 @@ namespace EVTELIN.UIs.ViewModel
         #endregion
 
         /// <summary>
-        /// Compares versions by dropping the dots and comparing the digits as whole numbers, so
-        /// "1.2.10" becomes 1210 and "1.3.0" becomes 130. If either string does not parse,
-        /// UpdateText and UpdateAvailable keep their earlier values.
+        /// Compares versions part by part, so "1.3.0" is newer than "1.2.10". If either string
+        /// does not parse, UpdateText and UpdateAvailable keep their earlier values.
         /// </summary>
         private void setUpdStatus()
         {
-            string currentVer = Src.Util.getVersion().Replace(".", "");
-            string latestVer = Src.Util.PosInfo.LatestVersion.Replace(".", "");
-            int iLatestVer;
-            int iCurrentVer;
+            Version latestVer;
+            Version currentVer;
 
-            if (int.TryParse(latestVer, out iLatestVer) && int.TryParse(currentVer, out iCurrentVer))
+            if (Version.TryParse(Src.Util.PosInfo.LatestVersion, out latestVer) && Version.TryParse(Src.Util.getVersion(), out currentVer))
             {
-                if (iLatestVer > iCurrentVer)
+                if (latestVer > currentVer)
                 {
                     UpdateText = Globalization.Message.CAPTION_POSMNT_UPDATE;
                     UpdateAvailable = true;
@@ -385,7 +382,8 @@ namespace EVTELIN.UIs.ViewModel
             string dir = AppDomain.CurrentDomain.BaseDirectory;
 
             var process = new Process();
-            // Output is redirected but never read, and the process is not waited on.
+            // Output is redirected and drained unread, so the launcher never blocks on a full
+            // pipe; the process is not waited on.
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
@@ -395,6 +393,8 @@ namespace EVTELIN.UIs.ViewModel
             process.StartInfo.RedirectStandardOutput = true;
             process.StartInfo.RedirectStandardError = true;
             process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
         }
         #endregion
 
