@@ -80,8 +80,8 @@ namespace EVTELIN.Src.Items
         public string saveAmt {
             get
             {
-                // Truncated at '.'; an unset value throws on read.
-                return _saveAmt.Split('.').First();
+                // Truncated at '.'; an unset value reads as "".
+                return string.IsNullOrEmpty(_saveAmt) ? string.Empty : _saveAmt.Split('.').First();
             }
             set
             {
@@ -96,7 +96,7 @@ namespace EVTELIN.Src.Items
         {
             get
             {
-                return _useAmt.Split('.').First();
+                return string.IsNullOrEmpty(_useAmt) ? string.Empty : _useAmt.Split('.').First();
             }
             set
             {

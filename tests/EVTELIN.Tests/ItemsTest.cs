@@ -44,6 +44,18 @@ namespace EVTELIN.Test
         }
 
         [Test]
+        public void SettlementOrderRowWithoutUseOrSaveAmount()
+        {
+            // The order list reads both amounts of every row; a row the server sends without one
+            // reads it as "".
+            OrderListItem item = JsonConvert.DeserializeObject<OrderListItem>("{\"orderSeq\":\"A0001\",\"amount\":\"15000.00\",\"isCancel\":\"Y\",\"saveAmt\":\"300.00\"}");
+
+            Assert.That(item.saveAmt, Is.EqualTo("300"));
+            Assert.That(item.useAmt, Is.EqualTo(""));
+            Assert.That(new OrderListItem { useAmt = "500.00" }.saveAmt, Is.EqualTo(""));
+        }
+
+        [Test]
         public void MembershipColumnFollowsTheStoresType()
         {
             CustOrderListItem row = new CustOrderListItem { saveAmt = "1000.00", useAmt = "500.00", couponUseCnt = "2" };

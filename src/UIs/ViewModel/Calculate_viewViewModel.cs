@@ -1125,10 +1125,6 @@ namespace EVTELIN.UIs.ViewModel
 
                 req.channel = channel;
 
-                // The request is stored before validation. A rejected range can still be paged
-                // later through "show more".
-                salesListReqTemp = req;
-
                 if (dateValidation == 1)
                 {
                     PopupOpen(new Popup_CommonTitle(Message.MESSAGE_INVALIDDAYRANGE));
@@ -1139,6 +1135,10 @@ namespace EVTELIN.UIs.ViewModel
                     PopupOpen(new Popup_CommonTitle(Message.MESSAGE_RANGEOVER30DAYS));
                     return;
                 }
+
+                // The request is stored only once its range is valid, so "show more" never pages
+                // a rejected range.
+                salesListReqTemp = req;
             }
 
 
