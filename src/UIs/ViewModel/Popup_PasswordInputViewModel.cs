@@ -125,8 +125,8 @@ namespace EVTELIN.UIs.ViewModel
                     // 성공시
                     if (APICaller.isSuccess(res.resultCode))
                     {
-                        // Only the success path switches to the UI thread. The failure call below
-                        // runs on the callback's thread.
+                        // The callback runs on a pool thread, so both results close the popup
+                        // through the UI thread.
                         Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
         {
             PopupClose(true);
@@ -136,7 +136,7 @@ namespace EVTELIN.UIs.ViewModel
                     }
                     else
                     {
-                        PopupClose(false);
+                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() => PopupClose(false)));
                     }
                 }, "");
             }
