@@ -1568,10 +1568,6 @@ namespace EVTELIN.UIs.ViewModel
                     req.searchEdDate = YearList[SelectedStEndIndex].Value;
                 }
 
-                // Stored before validation, so a rejected range still becomes the request that
-                // "show more" reuses.
-                mmbsReqTempForShowMore = req;
-
                 // Validation uses the picker dates even in yearly mode, where the combo boxes
                 // supply the request values.
                 int dateCheckResult = Src.Util.checkDateValidation(StStartDate, StEndDate, SelectedDateTypeIdx);
@@ -1585,6 +1581,10 @@ namespace EVTELIN.UIs.ViewModel
                     PopupOpen(new Popup_CommonTitle(Message.MESSAGE_RANGEOVER30DAYS));
                     return;
                 }
+
+                // Stored only once its range is valid, so "show more" never pages a rejected
+                // range.
+                mmbsReqTempForShowMore = req;
             }
 
 
