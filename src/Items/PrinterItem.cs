@@ -86,9 +86,8 @@ namespace EVTELIN.Src.Items
       PrintOrderReceiptQuantity = printer.PrintOrderReceiptQuantity;
       PrintOrderSheetQuantity = printer.PrintOrderSheetQuantity;
       EditPrinter = editPrinter;
-      // Setting this before _Printer is assigned persists the row once during construction without
-      // touching the source setting.
-      PrinterUsed = printer.PrinterUsed;
+      // Set through the field, so building the row saves nothing and leaves the printer running.
+      _PrinterUsed = printer.PrinterUsed;
       RadioGroupName = radioGroupName;
       _Printer = printer;
     }

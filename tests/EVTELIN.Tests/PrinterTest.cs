@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using EVTELIN.Src;
 using EVTELIN.Src.Comn;
 using EVTELIN.Src.Dto;
+using EVTELIN.Src.Items;
 using EVTELIN.Src.Printing;
 using EVTELIN.Src.Printing.Printer;
 using NUnit.Framework;
@@ -73,6 +75,26 @@ namespace EVTELIN.Test
 
             Assert.That(info.SavedPrinterList.Select(p => p.Setting.connectorType),
                 Is.EqualTo(new[] { ConnectorType.COM, ConnectorType.LPT, ConnectorType.DRIVER }));
+        }
+
+        [Test]
+        public void ListingSavedPrintersLeavesThemAsTheyAre()
+        {
+            // The printer settings view builds one row per saved printer.
+            PosInfo saved = Util.PosInfo;
+            Util.PosInfo = new PosInfo();
+            try
+            {
+                Util.PosInfo.SyncPrinterWithConfig(new PrinterSetting { PrinterPort = "LPT1", PrinterUsed = false });
+                PrinterBase printer = Util.PosInfo.SavedPrinterList[0];
+
+                Assert.That(new PrinterItem(0, printer.Setting, null, "PRINTLIST").PrinterUsed, Is.False);
+                Assert.That(Util.PosInfo.SavedPrinterList[0], Is.SameAs(printer));
+            }
+            finally
+            {
+                Util.PosInfo = saved;
+            }
         }
 
         [Test]
