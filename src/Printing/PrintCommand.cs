@@ -137,8 +137,7 @@ namespace EVTELIN.Src.Printing
         }
 
         /// <summary>
-        /// ESC p 0 25 120: a pulse on drawer pin 2, 50 ms on and 240 ms off. The times stay below
-        /// 0x80, so the bytes also pass the driver path's text conversion unchanged.
+        /// ESC p 0 25 120: a pulse on drawer pin 2, 50 ms on and 240 ms off.
         /// </summary>
         public void DrawerKick()
         {

@@ -101,17 +101,17 @@ namespace EVTELIN.Src.Printing.Printer
     private string _portName { get; set; }
     private int _baudRate { get; set; }
     private int _parity { get; set; }
-    private int _stopBits { get; set; }
-    private int _dataBits { get; set; }
+    private int _stopBits { get; set; } = 1;
+    private int _dataBits { get; set; } = 8;
     private int _handShake { get; set; }
-    private bool _rtsEnable { get; set; }
-    private bool _dtrEnable { get; set; }
-    private int _interval { get; set; }
+    private bool _rtsEnable { get; set; } = true;
+    private bool _dtrEnable { get; set; } = true;
+    private int _interval { get; set; } = 200;
 
     /// <summary>
     /// Line settings other than port and baud rate come from serial.json in the working directory.
     /// If the file is missing, it is created with defaults. Any failure is swallowed and the fields
-    /// stay at 0/false.
+    /// not read yet keep those same defaults.
     /// </summary>
     public SerialPrinter(PrinterSetting setting, bool usePrintWorker) : base(setting, usePrintWorker)
     {
@@ -244,10 +244,9 @@ namespace EVTELIN.Src.Printing.Printer
     /// <param name="bytes"></param>
     public void Dirver_Write(byte[] bytes)
     {
-      String cmd = Encoding.Default.GetString(bytes);
-      // The bytes are turned into a string with the default code page and back into an ANSI
-      // buffer. The length passed on is still the original byte count.
-      IntPtr pBytes = Marshal.StringToCoTaskMemAnsi(cmd);
+      // The job's bytes are copied unchanged, as PartialCut sends its command.
+      IntPtr pBytes = Marshal.AllocCoTaskMem(bytes.Length);
+      Marshal.Copy(bytes, 0, pBytes, bytes.Length);
       SendBytesToPrinter(Setting.PrinterDriver, pBytes, bytes.Length);
       Marshal.FreeCoTaskMem(pBytes);
     }
@@ -397,6 +396,9 @@ namespace EVTELIN.Src.Printing.Printer
           }
         }
       }
+      sERIALCOMM?.Close();
+      dEVICEMAP.Close();
+      hARDWARE.Close();
       return portNameDic;
     }
 
