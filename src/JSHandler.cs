@@ -61,11 +61,11 @@ namespace EVTELIN.Src
             try
             {
                 Util.consoleLog("receipt" + objectString);
-                // Property names are camel-cased to match the page's JSON. In this format string
-                // "mm" means minutes and "hh" is the 12-hour clock.
+                // Property names are camel-cased to match the page's JSON, whose dates read as
+                // year/month/day and 24-hour time.
                 MenuOrder info = JsonConvert.DeserializeObject<MenuOrder>(objectString, new JsonSerializerSettings
                 {
-                    DateFormatString = "yyyy/mm/dd hh:mm:ss",
+                    DateFormatString = "yyyy/MM/dd HH:mm:ss",
                     ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
                 });
 
@@ -87,7 +87,7 @@ namespace EVTELIN.Src
                 Util.consoleLog("printOrderReceipt" + objectString);
                 MenuOrder info = JsonConvert.DeserializeObject<MenuOrder>(objectString, new JsonSerializerSettings
                 {
-                    DateFormatString = "yyyy/mm/dd hh:mm:ss",
+                    DateFormatString = "yyyy/MM/dd HH:mm:ss",
                     ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
                 });
 
@@ -107,7 +107,7 @@ namespace EVTELIN.Src
                 Util.consoleLog("sheet" + objectString);
                 MenuOrder info = JsonConvert.DeserializeObject<MenuOrder>(objectString, new JsonSerializerSettings
                 {
-                    DateFormatString = "yyyy/mm/dd hh:mm:ss",
+                    DateFormatString = "yyyy/MM/dd HH:mm:ss",
                     ContractResolver = new Newtonsoft.Json.Serialization.CamelCasePropertyNamesContractResolver()
                 });
                 Util.consoleLog(info.ToStringValue());

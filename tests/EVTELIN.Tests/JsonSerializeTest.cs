@@ -1,4 +1,6 @@
+using System;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using NUnit.Framework;
 using EVTELIN.Src;
@@ -9,7 +11,7 @@ namespace EVTELIN.Test
 {
     /// <summary>
     /// Deserializes a sample smart-order list response and checks that it binds to MenuOrder
-    /// through camel-case property names.
+    /// through camel-case property names and that the date format reads its dates.
     /// </summary>
     [TestFixture]
     public class JsonSerializeTest
@@ -21,17 +23,20 @@ namespace EVTELIN.Test
             // key "deatails" is spelled as it appears in the payload.
             string temp = "{\"cmd\": \"op.menu.order.list.res.json\",\"resultCode\": 0,\"resultMsg\": \"\",\"orderSeq\": \"evdanor order sequence\",\"orderTime\": \"2020/10/19 14:02:30\",\"tableNo\": 12,\"orderPrice\": 10000,\"usePoint\" : 1000, \"riderFee\" : 1000, \"totalPrice\": 12000,\"desc\": \"blablabla\",\"orders\": [{\"placeCode\": \"매장 코드\",\"placeName\": \"매장 네임\",\"pickNo\": 123,\"menus\": [{\"amount\": 5000,\"name\": \"menu name\",\"price\": 1000,\"count\": 2,\"desc\": \"blablabla\",\"options\": [{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}},{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}}]}, {\"amount\": 5000,\"name\": \"menu name\",\"price\": 1000,\"count\": 2,\"desc\": \"blablabla\",\"options\": [{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}},{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}}]}]}, {\"placeCode\": \"매장 코드\",\"placeName\": \"매장 네임\",\"pickNo\": 123,\"menus\": [{\"amount\": 5000,\"name\": \"menu name\",\"price\": 1000,\"count\": 2,\"desc\": \"blablabla\",\"options\": [{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}},{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}}]}, {\"amount\": 5000,\"name\": \"menu name\",\"price\": 1000,\"count\": 2,\"desc\": \"blablabla\",\"options\": [{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}},{\"name\": \"menu option name\",\"price\": 500,\"deatails\": {\"name\": \"menu detail option name\",\"price\": 500}}]}]}]}";
 
-            // The camel-case resolver maps "orderSeq" onto OrderSeq. DateFormatString only applies
-            // when a string is read as a date.
-            MenuOrder orders = JsonConvert.DeserializeObject<MenuOrder>(temp, new JsonSerializerSettings
+            // The settings JSHandler's print handlers use. The camel-case resolver maps "orderSeq"
+            // onto OrderSeq. DateFormatString only applies when a string is read as a date.
+            var settings = new JsonSerializerSettings
             {
-                DateFormatString = "`yyyy/mm/dd hh:mm:ss",
+                DateFormatString = "yyyy/MM/dd HH:mm:ss",
                 ContractResolver = new CamelCasePropertyNamesContractResolver(),
-            });
+            };
+            MenuOrder orders = JsonConvert.DeserializeObject<MenuOrder>(temp, settings);
 
-            // Only the order sequence is asserted, so a change in how the nested menus or the
-            // prices bind would not fail this test.
+            // How the nested menus or the prices bind is not asserted.
             Assert.That(orders.OrderSeq, Is.EqualTo("evdanor order sequence"));
+            // Read untyped, the order time is taken as a date: 19 October 2020, 2:02:30 pm.
+            Assert.That(((JValue)JsonConvert.DeserializeObject<JObject>(temp, settings)["orderTime"]).Value,
+                Is.EqualTo(new DateTime(2020, 10, 19, 14, 2, 30)));
         }
     }
 }
