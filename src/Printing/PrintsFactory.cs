@@ -593,7 +593,7 @@ namespace EVTELIN.Src.Printing
 
                 // The header shows the total quantity across all menu lines, using the same
                 // counting as the receipt summary.
-                printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + info.Menus.Sum(x => x.Count).ToString() + "개"));
+                printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + (info.Menus?.Sum(x => x.Count) ?? 0).ToString() + "개"));
                 printCommad.PrintLine("------------------------------------------");
                 printCommad.FontHighBold();
                 if (info.Menus != null)
@@ -676,7 +676,7 @@ namespace EVTELIN.Src.Printing
                     printCommad.PrintLine(null);
                 }
 
-                printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + info.Menus.Sum(x => x.Count).ToString() + "개"));
+                printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + (info.Menus?.Sum(x => x.Count) ?? 0).ToString() + "개"));
                 printCommad.PrintLine("------------------------------------------");
                 printCommad.FontHighBold();
                 if (info.Menus != null)
@@ -1292,7 +1292,7 @@ namespace EVTELIN.Src.Printing
             // can be told apart.
             printCommad.PrintLine("출력일시: " + string.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now));
             printCommad.PrintLine("------------------------------------------");
-            printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + info.Menus.Sum(x => x.Count).ToString() + "개"));
+            printCommad.PrintLine(StringHandler.CenterPadPrintString("주문내역", "총 " + (info.Menus?.Sum(x => x.Count) ?? 0).ToString() + "개"));
             printCommad.PrintLine("------------------------------------------");
             if (info.Menus != null)
             {

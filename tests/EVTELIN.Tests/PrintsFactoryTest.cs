@@ -182,6 +182,17 @@ namespace EVTELIN.Test
         }
 
         [Test]
+        public void KitchenTicketWithoutMenusPrintsWhole()
+        {
+            MenuOrder order = Order("{\"orderSeq\":\"S3\",\"orderTime\":\"20240305140700\",\"orderType\":0,\"tableNo\":\"5\",\"pickNo\":\"12\",\"toOwner\":\"덜 맵게\"}");
+
+            List<string> text = Text(PrintsFactory.TellezaOrderSheet(order, Setting));
+
+            Assert.That(Row(text, "주문내역"), Does.EndWith(" 총 0개"));
+            Assert.That(text.Last(), Is.EqualTo("사장님 요청사항    덜 맵게"));
+        }
+
+        [Test]
         public void DeliveryOrderReceipt()
         {
             MenuOrder order = Order("{\"orderSeq\":\"S2\",\"orderNum\":\"D-3\",\"orderTime\":\"20240305180000\",\"orderType\":2,\"totalPrice\":16500,\"storeExtraFee\":500," +
