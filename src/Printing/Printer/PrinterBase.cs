@@ -35,6 +35,7 @@ namespace EVTELIN.Src.Printing.Printer
       // the queue, so this order does not matter to it.
       if (usePrintWorker)
       {
+        KeepProcessing = true;
         printWorker = new Thread(ProcessQueue);
         printWorker.Start();
       }
@@ -144,8 +145,6 @@ namespace EVTELIN.Src.Printing.Printer
     /// </summary>
     private void ProcessQueue()
     {
-      KeepProcessing = true;
-
       while (KeepProcessing)
       {
         while (printQueue.Count > 0)
