@@ -585,16 +585,15 @@ namespace EVTELIN.UIs.ViewModel
 
             if (isShowMore)
             {
-                odHistPageNo++;
-
                 // A page request is only possible after a first search has stored orderReqTemp.
-                // The counter has already been incremented at this point.
+                // The counter goes up only once the page has arrived, so after a failed call the
+                // same page is asked for again.
                 if (orderReqTemp == null)
                 {
                     new Popup_CommonTitle(Message.CAPTION_APIERROR + "orderReqTemp Is Null");
                     return;
                 }
-                orderReqTemp.pageNo = odHistPageNo.ToString();
+                orderReqTemp.pageNo = (odHistPageNo + 1).ToString();
                 req = orderReqTemp;
             }
             else
@@ -769,6 +768,7 @@ namespace EVTELIN.UIs.ViewModel
                         // raises a change. Adding to the existing list would not update the view.
                         if (isShowMore)
                         {
+                            odHistPageNo++;
                             List<OrderListItem> temp = new List<OrderListItem>();
                             temp.AddRange(orderList);
                             temp.AddRange(res.orderList);
@@ -1049,8 +1049,9 @@ namespace EVTELIN.UIs.ViewModel
 
             if (isShowMore)
             {
-                SalesListPage++;
-                salesListReqTemp.pageNo = SalesListPage.ToString();
+                // The counter goes up only once the page has arrived, so after a failed call the
+                // same page is asked for again.
+                salesListReqTemp.pageNo = (SalesListPage + 1).ToString();
                 req = salesListReqTemp;
             }
             else
@@ -1179,6 +1180,7 @@ namespace EVTELIN.UIs.ViewModel
                         // refreshes.
                         if (isShowMore)
                         {
+                            SalesListPage++;
                             List<SalesListItem> temp = new List<SalesListItem>();
                             temp.AddRange(SalesList);
                             temp.AddRange(res.salesList);

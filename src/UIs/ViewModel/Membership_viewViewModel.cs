@@ -801,13 +801,13 @@ namespace EVTELIN.UIs.ViewModel
                 return;
             }
 
-            // Incremented before the date check, so a rejected range on "show more" still uses up
-            // a page number.
-            currentPage = (refreshFlag) ? 1 : ++currentPage;
+            // The page number is kept only once its page has arrived, so a rejected range or a
+            // failed call on "show more" asks for the same page again.
+            int pageNo = (refreshFlag) ? 1 : currentPage + 1;
 
             CustOrderList_Req req = new CustOrderList_Req();
             req.custSeq = currentCustSeq;
-            req.pageNo = currentPage.ToString();
+            req.pageNo = pageNo.ToString();
             // Dates are sent as yyyyMMdd; for example, 5 March 2024 is sent as "20240305".
             req.searchStDate = odHtStartDt.ToString("yyyyMMdd");
             req.searchEdDate = odHtEndDt.ToString("yyyyMMdd");
@@ -832,6 +832,7 @@ namespace EVTELIN.UIs.ViewModel
             APICaller.SendCallAsync<CustOrderList_Res>(APIName.API_GET_CUSTORDERLIST, req, (res)=> {
                 if (APICaller.isSuccess(res.resultCode))
                 {
+                    currentPage = pageNo;
                     HasNextPage = "Y".Equals(res.isNextPage);
                     if (res.orderList.Count < 1)
                     {                        
