@@ -130,10 +130,10 @@ namespace EVTELIN.Src.Printing
             // unknown codes, prints as dine-in.
             switch (info.OrderType)
             {
-                case 1:
+                case (int)Const.OrderType.PARKING:
                     orderStr = "포장";
                     break;
-                case 2:
+                case (int)Const.OrderType.DELIVERY:
                     orderStr = "배달";
                     break;
                 default:
@@ -352,10 +352,10 @@ namespace EVTELIN.Src.Printing
             string orderStr = string.Empty;
             switch (info.OrderType)
             {
-                case 1:
+                case (int)Const.OrderType.PARKING:
                     orderStr = "포장";
                     break;
-                case 2:
+                case (int)Const.OrderType.DELIVERY:
                     orderStr = "배달";
                     break;
                 default:
@@ -567,7 +567,7 @@ namespace EVTELIN.Src.Printing
                 {
                     string TableNm = "테이블" + info.TableNo != null && info.TableNo != "-1" ? info.TableNo : "";
 
-                    if(info.OrderType == 1)
+                    if(info.OrderType == (int)Const.OrderType.PARKING)
                     {
                         TableNm = "";
                     }
@@ -656,7 +656,7 @@ namespace EVTELIN.Src.Printing
                 {
                     string TableNm = "테이블" + info.TableNo != null && info.TableNo != "-1" ? info.TableNo : "";
 
-                    if (info.OrderType == 1)
+                    if (info.OrderType == (int)Const.OrderType.PARKING)
                     {
                         TableNm = "";
                     }
@@ -728,10 +728,10 @@ namespace EVTELIN.Src.Printing
             string orderStr = string.Empty;
             switch (info.OrderType)
             {
-                case 1:
+                case (int)Const.OrderType.PARKING:
                     orderStr = "포장";
                     break;
-                case 2:
+                case (int)Const.OrderType.DELIVERY:
                     orderStr = "배달";
                     break;
                 default:
@@ -774,7 +774,7 @@ namespace EVTELIN.Src.Printing
 
                 string TableNm = "테이블" + info.TableNo != null && info.TableNo != "-1" ? info.TableNo : "";
 
-                if (info.OrderType == 1)
+                if (info.OrderType == (int)Const.OrderType.PARKING)
                 {
                     TableNm = "";
                 }
@@ -920,10 +920,10 @@ namespace EVTELIN.Src.Printing
             string orderStr = string.Empty;
             switch (info.OrderType)
             {
-                case 1:
+                case (int)Const.OrderType.PARKING:
                     orderStr = "포장";
                     break;
-                case 2:
+                case (int)Const.OrderType.DELIVERY:
                     orderStr = "배달";
                     break;
                 default:
@@ -965,7 +965,7 @@ namespace EVTELIN.Src.Printing
                 printCommad.FontHighBold();
                 string TableNm = "테이블" + info.TableNo != null && info.TableNo != "-1" ? info.TableNo : "";
 
-                if (info.OrderType == 1)
+                if (info.OrderType == (int)Const.OrderType.PARKING)
                 {
                     TableNm = "";
                 }
