@@ -41,7 +41,7 @@ namespace EVTELIN.Src.Printing
             int TaxPrice = i.amount / 11;  //부가세 
             // The supply value is the remainder, so supply plus tax always equals the total. For
             // 10,000 that is 9,091 + 909.
-            int ToTalPrice = i.amount - TaxPrice;  //공급가액
+            int SupplyPrice = i.amount - TaxPrice;  //공급가액
 
 
             printCommad.FontNormal();
@@ -55,7 +55,7 @@ namespace EVTELIN.Src.Printing
             printCommad.FontHighBold();
             // The label is eight columns wide and the value is right-aligned into 34, which fills
             // the 42-column line that the dashed separators use.
-            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", ToTalPrice), 34));
+            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", SupplyPrice), 34));
             printCommad.PrintLine("부가세  " + StringHandler.writeLine(string.Format("{0:n0}", TaxPrice), 34));
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
@@ -201,7 +201,7 @@ namespace EVTELIN.Src.Printing
             // The same one-eleventh VAT split as the card receipt, applied to the order total.
             int TotalPrice = info.ToTalPrice;
             int TaxPrice = info.ToTalPrice / 11;  //부가세 
-            int ToTalPrice = info.ToTalPrice - TaxPrice;  //공급가액
+            int SupplyPrice = info.ToTalPrice - TaxPrice;  //공급가액
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.FontHighBold();
@@ -209,7 +209,7 @@ namespace EVTELIN.Src.Printing
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.FontHighBold();
-            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", ToTalPrice), 34));
+            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", SupplyPrice), 34));
             printCommad.PrintLine("부가세  " + StringHandler.writeLine(string.Format("{0:n0}", TaxPrice), 34));
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
@@ -413,7 +413,7 @@ namespace EVTELIN.Src.Printing
             // Integer division truncates toward zero, so -10,000 / 11 gives -909 tax and -9,091
             // supply, mirroring the sale receipt exactly.
             int TaxPrice = (info.ToTalPrice * -1) / 11;  //부가세 
-            int ToTalPrice = (info.ToTalPrice * -1) - TaxPrice;  //공급가액
+            int SupplyPrice = (info.ToTalPrice * -1) - TaxPrice;  //공급가액
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.FontHighBold();
@@ -422,7 +422,7 @@ namespace EVTELIN.Src.Printing
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.FontHighBold();
-            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", ToTalPrice), 34));
+            printCommad.PrintLine("공급가액" + StringHandler.writeLine(string.Format("{0:n0}", SupplyPrice), 34));
             printCommad.PrintLine("부가세  " + StringHandler.writeLine(string.Format("{0:n0}", TaxPrice), 34));
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
