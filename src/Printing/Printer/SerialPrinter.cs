@@ -377,18 +377,18 @@ namespace EVTELIN.Src.Printing.Printer
       // the value.
       Dictionary<string, string> portNameDic = new Dictionary<string, string>();
       Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
-      Microsoft.Win32.RegistryKey hARDWARE = localMachine.OpenSubKey("HARDWARE");
-      Microsoft.Win32.RegistryKey dEVICEMAP = hARDWARE.OpenSubKey("DEVICEMAP");
-      Microsoft.Win32.RegistryKey sERIALCOMM = dEVICEMAP.OpenSubKey("SERIALCOMM");
-      if (sERIALCOMM != null)
+      Microsoft.Win32.RegistryKey hardwareKey = localMachine.OpenSubKey("HARDWARE");
+      Microsoft.Win32.RegistryKey deviceMapKey = hardwareKey.OpenSubKey("DEVICEMAP");
+      Microsoft.Win32.RegistryKey serialCommKey = deviceMapKey.OpenSubKey("SERIALCOMM");
+      if (serialCommKey != null)
       {
-        foreach (string valueName in sERIALCOMM.GetValueNames())
+        foreach (string valueName in serialCommKey.GetValueNames())
         {
           try
           {
             // If two devices report the same port, Add throws. The duplicate is reported and
             // skipped.
-            portNameDic.Add((string)sERIALCOMM.GetValue(valueName), valueName);
+            portNameDic.Add((string)serialCommKey.GetValue(valueName), valueName);
           }
           catch (Exception ex)
           {
@@ -396,15 +396,15 @@ namespace EVTELIN.Src.Printing.Printer
           }
         }
       }
-      sERIALCOMM?.Close();
-      dEVICEMAP.Close();
-      hARDWARE.Close();
+      serialCommKey?.Close();
+      deviceMapKey.Close();
+      hardwareKey.Close();
       return portNameDic;
     }
 
-    private void HandleExec(object targetPort)
+    private void HandleExec(object deviceName)
     {
-      Util.consoleLog($"@@@ Handle Execute -a Start !!! {targetPort}");
+      Util.consoleLog($"@@@ Handle Execute -a Start !!! {deviceName}");
       string fileNamePath = "handle.exe";
       OperatingSystem os = Environment.OSVersion;
       // Windows 11 reports as major version 10 with build 22000 or higher, and there a different
@@ -420,7 +420,7 @@ namespace EVTELIN.Src.Printing.Printer
         process.StartInfo.WorkingDirectory = Environment.CurrentDirectory;
         process.StartInfo.FileName = Environment.CurrentDirectory + $"\\Handle\\{fileNamePath}";
 
-        process.StartInfo.Arguments = $"-a {targetPort}";
+        process.StartInfo.Arguments = $"-a {deviceName}";
         process.StartInfo.Verb = "runas";
         process.StartInfo.RedirectStandardOutput = true;
         process.StartInfo.RedirectStandardError = true;
