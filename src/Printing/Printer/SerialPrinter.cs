@@ -27,7 +27,7 @@ namespace EVTELIN.Src.Printing.Printer
       [MarshalAs(UnmanagedType.LPStr)]
       public string pDataType;
     }
-    #region ?????޼ҵ?
+    #region winspool.Drv functions
     /// <summary>
     /// The OpenPrinter function retrieves a handle that identifies a specified printer or print server.
     /// </summary>
