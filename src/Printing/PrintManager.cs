@@ -72,7 +72,7 @@ namespace EVTELIN.Src.Printing
         /// </summary>
         public void PrintDataTest(string port, int? baudRate, string printdriver, string printercommand)
         {
-            var serialPrinter =
+            var testPrinter =
                 PrinterFactory.CreateTestPrinter(
                     new PrinterSetting()
                     {
@@ -83,7 +83,7 @@ namespace EVTELIN.Src.Printing
                     });
 
             // The null check skips printing when the factory returns no printer.
-            serialPrinter?.Print(PrintsFactory.TestPrint(serialPrinter.Setting.connectorType, serialPrinter.Setting));
+            testPrinter?.Print(PrintsFactory.TestPrint(testPrinter.Setting.connectorType, testPrinter.Setting));
         }
 
         /// <summary>
