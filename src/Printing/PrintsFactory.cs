@@ -109,13 +109,11 @@ namespace EVTELIN.Src.Printing
             printCommad.PrintWrappedLine("주소       : " + Util.PosInfo.ComAddr);
             // Only the command bytes collected so far are returned. Nothing is sent to the printer
             // here.
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.RECEIPT,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -333,13 +331,11 @@ namespace EVTELIN.Src.Printing
             printCommad.PrintLine("대표자명   : " + Util.PosInfo.ComOwName);
             printCommad.PrintLine("전화번호   : " + System.Text.RegularExpressions.Regex.Replace(Util.PosInfo.ComTelNo, "^(.{2})(.{4})(.{4})$", "$1-$2-$3"));
             printCommad.PrintWrappedLineWithIndent("주소       : ", Util.PosInfo.ComAddr);
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.RECEIPT,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -536,13 +532,11 @@ namespace EVTELIN.Src.Printing
             printCommad.PrintLine("대표자명   : " + Util.PosInfo.ComOwName);
             printCommad.PrintLine("전화번호   : " + System.Text.RegularExpressions.Regex.Replace(Util.PosInfo.ComTelNo, "^(.{2})(.{4})(.{4})$", "$1-$2-$3"));
             printCommad.PrintWrappedLineWithIndent("주소       : ", Util.PosInfo.ComAddr);
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.RECEIPT,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -628,13 +622,11 @@ namespace EVTELIN.Src.Printing
                 App.fnExceptionSendSentry(e);
             }
 
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERSHEET,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -708,13 +700,11 @@ namespace EVTELIN.Src.Printing
                 App.fnExceptionSendSentry(e);
             }
 
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERSHEET,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -899,15 +889,11 @@ namespace EVTELIN.Src.Printing
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.PrintLine(Message.CAPTION_RECEIPTPAYINFO);
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERECEIPT,
                 data = printCommad.ToArray(),
             };
-
-
-
-            return ret;
         }
 
         /// <summary>
@@ -1071,15 +1057,11 @@ namespace EVTELIN.Src.Printing
             printCommad.FontNormal();
             printCommad.PrintLine("------------------------------------------");
             printCommad.PrintLine(Message.CAPTION_RECEIPTPAYINFO);
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERECEIPT,
                 data = printCommad.ToArray(),
             };
-
-
-
-            return ret;
         }
 
         /// <summary>
@@ -1249,15 +1231,11 @@ namespace EVTELIN.Src.Printing
                     printCommad.PrintLine("------------------------------------------");
                 }
             }
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERECEIPT,
                 data = printCommad.ToArray(),
             };
-
-
-
-            return ret;
         }
 
         /// <summary>
@@ -1322,13 +1300,11 @@ namespace EVTELIN.Src.Printing
                 // without wrapping.
                 printCommad.PrintLine(StringHandler.RightPadPrintString("사장님 요청사항", 19) + info.ToOwner);
             }
-            Prints ret = new Prints
+            return new Prints
             {
                 format = PrintFormat.ORDERSHEET,
                 data = printCommad.ToArray(),
             };
-
-            return ret;
         }
 
         /// <summary>
