@@ -120,7 +120,7 @@ namespace EVTELIN.Src.Printing.Printer
         JObject config = null;
         if (!File.Exists("serial.json"))
         {
-          JObject obj = new JObject(
+          JObject defaultConfig = new JObject(
             new JProperty("Parity", 0),
             new JProperty("StopBits", 1),
             new JProperty("DataBits", 8),
@@ -133,7 +133,7 @@ namespace EVTELIN.Src.Printing.Printer
           using (StreamWriter sw = File.CreateText("serial.json"))
           using (JsonTextWriter writer = new JsonTextWriter(sw))
           {
-            obj.WriteTo(writer);
+            defaultConfig.WriteTo(writer);
           }
         }
 
