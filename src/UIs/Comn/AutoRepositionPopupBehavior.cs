@@ -29,11 +29,11 @@ namespace EVTELIN.UIs.Comn {
 			base.OnAttached();
 			// The hook is added on Loaded because the window handle and PlacementTarget must
 			// already exist.
-			AssociatedObject.Loaded += gp;
+			AssociatedObject.Loaded += AssociatedObject_Loaded;
 		}
 
 		protected override void OnDetaching() {
-			AssociatedObject.Loaded -= gp;
+			AssociatedObject.Loaded -= AssociatedObject_Loaded;
 			_source?.RemoveHook(HwndMessageHook);
 			base.OnDetaching();
 		}
@@ -56,7 +56,7 @@ namespace EVTELIN.UIs.Comn {
 			AssociatedObject.Placement = _oldMode;
 		}
 
-		private void gp(object sender, RoutedEventArgs e) {
+		private void AssociatedObject_Loaded(object sender, RoutedEventArgs e) {
 			var window = GetTopmostParent(AssociatedObject.PlacementTarget) as Window;
 
 			// Register at the window's message queue.
