@@ -60,11 +60,11 @@ namespace EVTELIN.UIs.Components.Popup
 
         private void root_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            var tmp = DataContext as Popup_PrinterConfigViewModel;
+            var vm = DataContext as Popup_PrinterConfigViewModel;
 
             // The tab is switched before the handler is attached, so restoring a saved driver
             // config does not blank its name.
-            if (tmp._connectorType == ConnectorType.DRIVER)
+            if (vm._connectorType == ConnectorType.DRIVER)
                 tabPrinterType.SelectedIndex = 3;
 
             // Remove-then-add keeps one subscription even if Loaded fires more than once.

@@ -58,11 +58,11 @@ namespace EVTELIN.UIs.Components.Popup
 
         private void root_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            var tmp = DataContext as Popup_PrinterConfigViewModel;
+            var vm = DataContext as Popup_PrinterConfigViewModel;
 
             // Selecting tab 3 here runs before the handler is attached below, so the saved driver
             // name is not cleared on load.
-            if (tmp._connectorType == ConnectorType.DRIVER)
+            if (vm._connectorType == ConnectorType.DRIVER)
                 tabPrinterType.SelectedIndex = 3;
 
             // Removing first keeps a repeated Loaded from attaching the handler twice.
