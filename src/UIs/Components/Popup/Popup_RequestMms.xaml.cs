@@ -43,7 +43,7 @@ namespace EVTELIN.UIs.Components.Popup
                 e.Handled = false;
             }
 
-            else if ((34 <= (int)key && (int)key <= 43) || (74 <= (int)key && (int)key <= 83))
+            else if ((Key.D0 <= key && key <= Key.D9) || (Key.NumPad0 <= key && key <= Key.NumPad9))
             {
                 // With 10 digits already in the field, with dashes ignored, another digit is
                 // blocked, so "123-45-67890" cannot grow.
@@ -79,7 +79,7 @@ namespace EVTELIN.UIs.Components.Popup
                 e.Handled = false;
             }
 
-            else if ((34 <= (int)key && (int)key <= 43) || (74 <= (int)key && (int)key <= 83))
+            else if ((Key.D0 <= key && key <= Key.D9) || (Key.NumPad0 <= key && key <= Key.NumPad9))
             {
                 // The phone field allows up to 11 digits, with dashes ignored. A digit key is
                 // blocked once 11 are present.
