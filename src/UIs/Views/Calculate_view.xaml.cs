@@ -121,22 +121,22 @@ namespace EVTELIN.UIs.Views
                 }
             }
         }
-        private static global::System.Windows.Controls.Calendar GetDatePickerCalendar(object sender)
+        private static System.Windows.Controls.Calendar GetDatePickerCalendar(object sender)
         {
             var dp = (DatePicker)sender;
             // This depends on the DatePicker template containing a Popup named PART_Popup whose
             // child is the Calendar.
-            var popup = (global::System.Windows.Controls.Primitives.Popup)dp.Template.FindName("PART_Popup", dp);
+            var popup = (System.Windows.Controls.Primitives.Popup)dp.Template.FindName("PART_Popup", dp);
 
-            return (global::System.Windows.Controls.Calendar)popup.Child;
+            return (System.Windows.Controls.Calendar)popup.Child;
         }
-        private static global::System.DateTime? GetSelectedCalendarDate(global::System.DateTime? selectedDate)
+        private static System.DateTime? GetSelectedCalendarDate(System.DateTime? selectedDate)
         {
             // The day is always set to 1. For example, 2021-03-17 becomes 2021-03-01.
-            return selectedDate == null ? (global::System.DateTime?)null : new global::System.DateTime(selectedDate.Value.Year, selectedDate.Value.Month, 1);
+            return selectedDate == null ? (System.DateTime?)null : new System.DateTime(selectedDate.Value.Year, selectedDate.Value.Month, 1);
         }
         private DatePicker _datePicker;
-        private global::System.Windows.Controls.Calendar _calendar;
+        private System.Windows.Controls.Calendar _calendar;
         private void TextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             e.Handled = !KeyboardUtil.IsTextAllowed(e.Text);
