@@ -12,7 +12,7 @@ namespace EVTELIN.UIs.Components.Item {
 		/// </summary>
 		public static readonly DependencyProperty IsCheckedProperty =
 			DependencyProperty.Register("IsSelected", typeof(bool), typeof(Item_Merchant),
-				new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+				new FrameworkPropertyMetadata(null));
 
 		/// <summary>
 		/// Defaults to an empty string, so a merchant with no name shows blank text rather than

@@ -12,7 +12,7 @@ namespace EVTELIN.UIs.Components.Item {
 		/// </summary>
 		public static readonly DependencyProperty IsCheckedProperty =
 			DependencyProperty.Register("IsChecked", typeof(bool), typeof(Item_Term),
-				new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+				new FrameworkPropertyMetadata(null));
 
 		public static readonly DependencyProperty TermsTitleProperty =
 			DependencyProperty.Register("TermsTitle", typeof(string), typeof(Item_Term),
@@ -27,7 +27,7 @@ namespace EVTELIN.UIs.Components.Item {
 		/// </summary>
 		public static readonly DependencyProperty IsEssentialProperty =
 			DependencyProperty.Register("IsEssential", typeof(bool), typeof(Item_Term),
-				new FrameworkPropertyMetadata((PropertyChangedCallback)null));
+				new FrameworkPropertyMetadata(null));
 
 		public Item_Term() {
 			InitializeComponent();
