@@ -7,10 +7,10 @@ namespace EVTELIN.UIs.Components.Item {
 	/// </summary>
 	public partial class Item_Merchant : UserControl {
 		/// <summary>
-		/// Registered under the name "IsSelected", so bindings and XAML must use IsSelected, not
-		/// IsChecked. The default is false because no default value is given for a bool.
+		/// Whether this merchant is the selected one. The default is false because no default value
+		/// is given for a bool.
 		/// </summary>
-		public static readonly DependencyProperty IsCheckedProperty =
+		public static readonly DependencyProperty IsSelectedProperty =
 			DependencyProperty.Register("IsSelected", typeof(bool), typeof(Item_Merchant),
 				new FrameworkPropertyMetadata(null));
 
@@ -31,8 +31,8 @@ namespace EVTELIN.UIs.Components.Item {
 		}
 
 		public bool IsSelected {
-			get { return (bool)GetValue(IsCheckedProperty); }
-			set { SetValue(IsCheckedProperty, value); }
+			get { return (bool)GetValue(IsSelectedProperty); }
+			set { SetValue(IsSelectedProperty, value); }
 		}
 
 		public string MerchantName {
