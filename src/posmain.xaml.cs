@@ -102,7 +102,7 @@ namespace EVTELIN
                 // The result and the out values are deliberately discarded.
                 _ = DllHandler.Instance.ResetAllWaitingOrders(out _, out _, out _);
             });
-            msgPopupControl.Content = new Popup_CommonTitle((System.Windows.UIElement)ModalDialogParent);
+            msgPopupControl.Content = new Popup_CommonTitle(ModalDialogParent);
             errorPopupControl.Content = new Popup_Error(ModalDialogParent);
             DllHandler.Instance.PaymentDoneByCust += PaymentDoneByCustomer;
             DllHandler.Instance.RequestPay += RequestPay;
@@ -129,7 +129,7 @@ namespace EVTELIN
             {
                 System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                 {
-                    string s = Browser2.currentOrderSeq;
+                    string orderSeq = Browser2.currentOrderSeq;
                     Browser2.Visibility = Visibility.Collapsed;
                     Browser2.currentOrderSeq = string.Empty;
 
@@ -140,7 +140,7 @@ namespace EVTELIN
                     }
                     else
                     {
-                        Browser.ReloadOrder(s);
+                        Browser.ReloadOrder(orderSeq);
                     }
                     StopNotificationSound();
                 }));
@@ -674,9 +674,6 @@ namespace EVTELIN
                
                 System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                 {
-                    string price = TempPrice;                  
-                    string installTemp = installmentTemp;
-
                     App.Navigation.Navigate(new BillingPage(mq, BillingMode.금액우선거래));
 
                 }));
