@@ -395,21 +395,21 @@ namespace EVTELIN.Src
             // The native call writes into these managed strings in place; each buffer's length is
             // the most it can take. Results come back as a length plus that buffer, clipped below,
             // e.g. a reported length of 12 keeps the first 12 characters of the 500.
-            string r1 = new string('\0', 500);
-            string r2 = new string('\0', 500);
-            string r3 = new string('\0', 2000);
-            var ret = PP_InitForExe3(fixedCode, out int causelength, r3, out int resultCodelength, r1, out int resultMsglength, r2);
+            string resultCodeBuffer = new string('\0', 500);
+            string resultMsgBuffer = new string('\0', 500);
+            string causeBuffer = new string('\0', 2000);
+            var ret = PP_InitForExe3(fixedCode, out int causelength, causeBuffer, out int resultCodelength, resultCodeBuffer, out int resultMsglength, resultMsgBuffer);
 
             // A reported length of 500 or more would overrun Substring, so the whole buffer is
             // kept instead, trailing nulls included.
-            if (resultCodelength < 500) resultCode = r1.Substring(0, resultCodelength);
-            else resultCode = r1;
+            if (resultCodelength < 500) resultCode = resultCodeBuffer.Substring(0, resultCodelength);
+            else resultCode = resultCodeBuffer;
 
-            if (resultMsglength < 500) resultMsg = r2.Substring(0, resultMsglength);
-            else resultMsg = r2;
+            if (resultMsglength < 500) resultMsg = resultMsgBuffer.Substring(0, resultMsglength);
+            else resultMsg = resultMsgBuffer;
 
-            if (causelength < 2000) cause = r3.Substring(0, causelength);
-            else cause = r3;
+            if (causelength < 2000) cause = causeBuffer.Substring(0, causelength);
+            else cause = causeBuffer;
 
             return ret;
         }
@@ -439,19 +439,18 @@ namespace EVTELIN.Src
             int result;
             // Each buffer's capacity must match the bound the library assumes for that field; the
             // cause buffer is larger (2000) than the others (500).
-            string r1 = new string('\0', 500);
-            string r2 = new string('\0', 500);
-            string r3 = new string('\0', 500);
-            string r4 = new string('\0', 500);
-            string r5 = new string('\0', 500);
-            string r6 = new string('\0', 500);
-            string r11 = new string('\0', 500);
-            string r12 = new string('\0', 500);
-            string r13 = new string('\0', 2000);
+            string tranSerialBuffer = new string('\0', 500);
+            string tranDateBuffer = new string('\0', 500);
+            string finCodeBuffer = new string('\0', 500);
+            string finNameBuffer = new string('\0', 500);
+            string orderApprovalInfoBuffer = new string('\0', 500);
+            string orderTypeBuffer = new string('\0', 500);
+            string resultCodeBuffer = new string('\0', 500);
+            string resultMsgBuffer = new string('\0', 500);
+            string causeBuffer = new string('\0', 2000);
 
-            // Buffers are passed in the order the native signature expects: tranSerial r1,
-            // tranDate r2, finCode r3, finName r4, approval r5, orderType r6, cause r13,
-            // resultCode r11, resultMsg r12. Swapping them mislabels the outputs.
+            // Buffers are passed in the order the native signature expects, the cause before the
+            // result code and message. Swapping them mislabels the outputs.
             result = PP_PayForExe3(orderSeq,
                                     stuffList,
                                     amount,
@@ -463,37 +462,37 @@ namespace EVTELIN.Src
                                     saveAmt,
                                     payReqAmt,
                                     installment,
-                                    out int tranSerialLength, r1,
-                                    out int tranDateLength, r2,
-                                    out int finCodeLength, r3,
-                                    out int finNameLength, r4,
-                                    out int orderApprovalInfoLength, r5,
-                                    out int orderTypeLength, r6,
-                                    out int causeLength, r13,
-                                    out int resultCodeLength, r11,
-                                    out int resultMsgLength, r12);
+                                    out int tranSerialLength, tranSerialBuffer,
+                                    out int tranDateLength, tranDateBuffer,
+                                    out int finCodeLength, finCodeBuffer,
+                                    out int finNameLength, finNameBuffer,
+                                    out int orderApprovalInfoLength, orderApprovalInfoBuffer,
+                                    out int orderTypeLength, orderTypeBuffer,
+                                    out int causeLength, causeBuffer,
+                                    out int resultCodeLength, resultCodeBuffer,
+                                    out int resultMsgLength, resultMsgBuffer);
 
             // These cuts have no bound check, so a reported length past 500 throws
             // ArgumentOutOfRangeException before the popup is closed and the timer restarted.
-            tranSerial = r1.Substring(0, tranSerialLength);
-            tranDate = r2.Substring(0, tranDateLength);
-            finCode = r3.Substring(0, finCodeLength);
+            tranSerial = tranSerialBuffer.Substring(0, tranSerialLength);
+            tranDate = tranDateBuffer.Substring(0, tranDateLength);
+            finCode = finCodeBuffer.Substring(0, finCodeLength);
             // finName is cut at half the reported length, so a reported 20 keeps 10 characters.
-            finName = r4.Substring(0, (finNameLength / 2));
-            orderApprovalInfo = r5.Substring(0, orderApprovalInfoLength);
-            orderType = r6.Substring(0, orderTypeLength);
-            resultCode = r11.Substring(0, resultCodeLength);
+            finName = finNameBuffer.Substring(0, (finNameLength / 2));
+            orderApprovalInfo = orderApprovalInfoBuffer.Substring(0, orderApprovalInfoLength);
+            orderType = orderTypeBuffer.Substring(0, orderTypeLength);
+            resultCode = resultCodeBuffer.Substring(0, resultCodeLength);
             // This value is always replaced just below by the bounded full-length cut; the halved
             // cut still throws if the length exceeds 1000.
-            resultMsg = r12.Substring(0, (resultMsgLength / 2));
+            resultMsg = resultMsgBuffer.Substring(0, (resultMsgLength / 2));
 
             // Bounded as in InitForExe: below 500 it is clipped, otherwise the whole buffer is
             // kept.
-            if (resultMsgLength < 500) resultMsg = r12.Substring(0, resultMsgLength);
-            else resultMsg = r12;
+            if (resultMsgLength < 500) resultMsg = resultMsgBuffer.Substring(0, resultMsgLength);
+            else resultMsg = resultMsgBuffer;
 
-            if (causeLength < 2000) cause = r13.Substring(0, causeLength);
-            else cause = r13;
+            if (causeLength < 2000) cause = causeBuffer.Substring(0, causeLength);
+            else cause = causeBuffer;
 
             // SOL-8701 결제 처리 진행하는 동안 로딩 팝업이 닫히지 않는 문제
             UiUtill.closeLoadingPopup();
@@ -523,15 +522,15 @@ namespace EVTELIN.Src
         {
 
 
-            string r1 = new string('\0', 500);
-            string r2 = new string('\0', 3000);
-            string r3 = new string('\0', 500);
-            string r4 = new string('\0', 500);
-            string r5 = new string('\0', 500);
-            string r6 = new string('\0', 2000);
+            string isRetryCancelRespBuffer = new string('\0', 500);
+            string stuffListBuffer = new string('\0', 3000);
+            string tranDateBuffer = new string('\0', 500);
+            string resultCodeBuffer = new string('\0', 500);
+            string resultMsgBuffer = new string('\0', 500);
+            string causeBuffer = new string('\0', 2000);
 
-            // cause goes into r6 (2000) while r4 and r5 take resultCode and resultMsg; the order
-            // follows the native signature, not the local names.
+            // The cause buffer (2000) goes before the result code and message buffers, as the
+            // native signature orders them.
             var ret = PP_PayCancelForExe3(orderSeq,
                                         orderApprovalInfo,
                                         payDate,
@@ -539,33 +538,33 @@ namespace EVTELIN.Src
                                         isRetryCancel,
                                         custSeq,
                                         out int isRetryCancelRespLength,
-                                        r1,
+                                        isRetryCancelRespBuffer,
                                         out int stuffListLength,
-                                        r2,
+                                        stuffListBuffer,
                                         out int tranDateLength,
-                                        r3,
+                                        tranDateBuffer,
                                         out int causeLength,
-                                        r6,
+                                        causeBuffer,
                                         out int resultCodeLength,
-                                        r4,
+                                        resultCodeBuffer,
                                         out int resultMsgLength,
-                                        r5
+                                        resultMsgBuffer
                                         );
             // Unbounded cuts: a reported length above the buffer (500, 3000, 500) throws before
             // the timer restart below.
-            isRetryCancelResp = r1.Substring(0, isRetryCancelRespLength);
-            stuffList = r2.Substring(0, stuffListLength);
-            tranDate = r3.Substring(0, tranDateLength);
+            isRetryCancelResp = isRetryCancelRespBuffer.Substring(0, isRetryCancelRespLength);
+            stuffList = stuffListBuffer.Substring(0, stuffListLength);
+            tranDate = tranDateBuffer.Substring(0, tranDateLength);
 
 
-            if (resultCodeLength < 500) resultCode = r4.Substring(0, resultCodeLength);
-            else resultCode = r4;
+            if (resultCodeLength < 500) resultCode = resultCodeBuffer.Substring(0, resultCodeLength);
+            else resultCode = resultCodeBuffer;
 
-            if (resultMsgLength < 500) resultMsg = r5.Substring(0, resultMsgLength);
-            else resultMsg = r5;
+            if (resultMsgLength < 500) resultMsg = resultMsgBuffer.Substring(0, resultMsgLength);
+            else resultMsg = resultMsgBuffer;
 
-            if (causeLength < 2000) cause = r6.Substring(0, causeLength);
-            else cause = r6;
+            if (causeLength < 2000) cause = causeBuffer.Substring(0, causeLength);
+            else cause = causeBuffer;
 
             // SOL-8701 결제 처리 진행하는 동안 로딩 팝업이 닫히지 않는 문제
             UiUtill.closeLoadingPopup();
@@ -582,23 +581,23 @@ namespace EVTELIN.Src
 
         public int ResetAllWaitingOrders(out string cause, out string resultCode, out string resultMsg)
         {
-            string r1 = new string('\0', 500);
-            string r2 = new string('\0', 500);
-            string r3 = new string('\0', 2000);
+            string resultCodeBuffer = new string('\0', 500);
+            string resultMsgBuffer = new string('\0', 500);
+            string causeBuffer = new string('\0', 2000);
             // An orderSeq of "0" with an empty fixed code is what this method sends to reset every
             // waiting order.
-            var ret = PP_ResetOrder3("0", "", out int causelength, r3, out int resultCodelength, r1, out int resultMsglength, r2);
+            var ret = PP_ResetOrder3("0", "", out int causelength, causeBuffer, out int resultCodelength, resultCodeBuffer, out int resultMsglength, resultMsgBuffer);
 
             // Unlike the other wrappers, these two cuts are unbounded and throw if the reported
             // length exceeds 500.
-            resultMsg = r2.Substring(0, resultMsglength);
-            resultCode = r1.Substring(0, resultCodelength);
+            resultMsg = resultMsgBuffer.Substring(0, resultMsglength);
+            resultCode = resultCodeBuffer.Substring(0, resultCodelength);
 
             // A zero or negative cause length gives an empty string; a length above 2000 still
             // throws.
             if (causelength > 0)
             {
-                cause = r3.Substring(0, causelength);
+                cause = causeBuffer.Substring(0, causelength);
             }
             else
             {
@@ -656,42 +655,42 @@ namespace EVTELIN.Src
                                     out string resultCode,
                                     out string resultMsg)
         {
-            // r3 and r4 take resultCode and resultMsg, while the cause goes into the 2000 buffer
-            // r5 passed before them, matching the native argument order.
-            string r1 = new string('\0', 500);
-            string r2 = new string('\0', 500);
-            string r3 = new string('\0', 500);
-            string r4 = new string('\0', 500);
-            string r5 = new string('\0', 2000);
+            // The cause buffer (2000) is passed before the result code and message buffers,
+            // matching the native argument order.
+            string orderSeqBuffer = new string('\0', 500);
+            string qrStringBuffer = new string('\0', 500);
+            string resultCodeBuffer = new string('\0', 500);
+            string resultMsgBuffer = new string('\0', 500);
+            string causeBuffer = new string('\0', 2000);
             // orderSequence is the caller's input; orderSeq is the value the library returns.
             var ret = PP_ReqOrderInfoForExe3(installment,
                                              amount,
                                              orderSequence,
                                              out int orderSeqLength,
-                                             r1,
+                                             orderSeqBuffer,
                                              out int qrStringLength,
-                                             r2,
+                                             qrStringBuffer,
                                              out int causeLength,
-                                             r5,
+                                             causeBuffer,
                                              out int resultCodeLength,
-                                             r3,
+                                             resultCodeBuffer,
                                              out int resultMsgLength,
-                                             r4);
+                                             resultMsgBuffer);
 
-            if (orderSeqLength < 500) orderSeq = r1.Substring(0, orderSeqLength);
-            else orderSeq = r1;
+            if (orderSeqLength < 500) orderSeq = orderSeqBuffer.Substring(0, orderSeqLength);
+            else orderSeq = orderSeqBuffer;
 
-            if (qrStringLength < 500) qrString = r2.Substring(0, qrStringLength);
-            else qrString = r2;
+            if (qrStringLength < 500) qrString = qrStringBuffer.Substring(0, qrStringLength);
+            else qrString = qrStringBuffer;
 
-            if (resultCodeLength < 500) resultCode = r3.Substring(0, resultCodeLength);
-            else resultCode = r3;
+            if (resultCodeLength < 500) resultCode = resultCodeBuffer.Substring(0, resultCodeLength);
+            else resultCode = resultCodeBuffer;
 
-            if (resultMsgLength < 500) resultMsg = r4.Substring(0, resultMsgLength);
-            else resultMsg = r4;
+            if (resultMsgLength < 500) resultMsg = resultMsgBuffer.Substring(0, resultMsgLength);
+            else resultMsg = resultMsgBuffer;
 
-            if (causeLength < 2000) cause = r5.Substring(0, causeLength);
-            else cause = r5;
+            if (causeLength < 2000) cause = causeBuffer.Substring(0, causeLength);
+            else cause = causeBuffer;
 
             // SOL-8701 결제 응답을 정상적으로 받은 상태에 jwt 토큰 만료로 인해 타이머를 중지 시키기 때문에 다시 시작 시켜줌
             Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
