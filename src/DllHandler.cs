@@ -143,7 +143,7 @@ namespace EVTELIN.Src
             [MarshalAs(UnmanagedType.LPWStr)] string plainTxt, out int encTxtLength, [MarshalAs(UnmanagedType.LPWStr)] string encTxt);
 
         [DllImport("POSDLL_W32.dll", CallingConvention = CallingConvention.Cdecl)]
-        private static extern void PP_SetMQCallback(DllMessageHandler msgSallback);
+        private static extern void PP_SetMQCallback(DllMessageHandler msgCallback);
 
         [DllImport("POSDLL_W32.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void PP_UnsetMQCallback();
@@ -195,9 +195,9 @@ namespace EVTELIN.Src
                 string[] delimiter = { ";" };
                 string[] paths = pathEnv.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
                 var exists = false;
-                foreach (var path1 in paths)
+                foreach (var path in paths)
                 {
-                    if (path1 == dirName)
+                    if (path == dirName)
                     {
                         exists = true;
                         break;
@@ -228,8 +228,8 @@ namespace EVTELIN.Src
                 throw new Exception("Please call ExtractEmbeddedDlls before LoadDll");
             }
 
-            var h = LoadLibrary(Path.Combine(Path.GetTempPath(), tempFolder, dllName));
-            if (h == IntPtr.Zero)
+            var handle = LoadLibrary(Path.Combine(Path.GetTempPath(), tempFolder, dllName));
+            if (handle == IntPtr.Zero)
             {
                 Exception e = new Win32Exception();
                 MessageBox.Show("Unable to load library: " + Marshal.GetLastWin32Error().ToString());

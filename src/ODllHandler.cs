@@ -159,7 +159,7 @@ namespace EVTELIN.Src
 
         //for MQTT callback
         [DllImport("POSDLL_W32_O.dll", PreserveSig = true, CallingConvention = CallingConvention.Cdecl)]
-        private static extern void PP_SetMQCallback(DllMessageHandler msgSallback);
+        private static extern void PP_SetMQCallback(DllMessageHandler msgCallback);
 
         [DllImport("POSDLL_W32_O.dll", PreserveSig = true, CallingConvention = CallingConvention.Cdecl)]
         private static extern void PP_UnsetMQCallback();
@@ -277,8 +277,8 @@ namespace EVTELIN.Src
 
             // Loading by bare name uses the search path, which includes the temp folder added to
             // PATH.
-            var h = LoadLibrary(dllName);
-            if (h == IntPtr.Zero)
+            var handle = LoadLibrary(dllName);
+            if (handle == IntPtr.Zero)
             {
                 // Win32Exception takes the last Win32 error here, before the message box makes
                 // other calls.
@@ -346,12 +346,12 @@ namespace EVTELIN.Src
         {
             try
             {
-                string t = DecodeEncodedNonAsciiCharacters(Msg); //한글처리를 위해아스키 문자를 다시 디코딩함
-                Util.consoleLog("MQ ::: O::: " + t);
-                MqMessage message = JsonConvert.DeserializeObject<MqMessage>(t);
+                string payload = DecodeEncodedNonAsciiCharacters(Msg); //한글처리를 위해아스키 문자를 다시 디코딩함
+                Util.consoleLog("MQ ::: O::: " + payload);
+                MqMessage message = JsonConvert.DeserializeObject<MqMessage>(payload);
                 // Invoke blocks this thread until the main window has been shown and activated, so
                 // the events below fire after it is visible.
-                Application.Current.Dispatcher.Invoke(() => { Window mw = App.Current.MainWindow; mw.Show(); mw.Activate(); });
+                Application.Current.Dispatcher.Invoke(() => { Window window = App.Current.MainWindow; window.Show(); window.Activate(); });
                 switch (message.type)
                 {
                     case MqMessageType.RELOADORDER:
