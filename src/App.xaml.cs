@@ -107,9 +107,9 @@ namespace EVTELIN
                             Environment.Exit(0);
                         }));
                     }
-                    catch (Exception exc2)
+                    catch (Exception shutdownExc)
                     {
-                        fnExceptionSendSentry(exc2);
+                        fnExceptionSendSentry(shutdownExc);
                     }
                     fnExceptionSendSentry(exc);
                 }

@@ -22,9 +22,9 @@ namespace EVTELIN.Src
         /// This constructor leaves the mode at NONE, so closeWebView does nothing for instances
         /// built this way.
         /// </summary>
-        public JSHandler(string str)
+        public JSHandler(string browserName)
         {
-            _browserName = str;
+            _browserName = browserName;
         }
 
         /// <summary>

@@ -212,7 +212,7 @@ namespace EVTELIN.Src.Comn
                                 // dismissed.
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Action(delegate
                                 {
-                                    ((PosMain)Application.Current.MainWindow).showErrorPopup(res.resultMsg, res.resultCode, test => ((PosMain)Application.Current.MainWindow).KillProgram(""));
+                                    ((PosMain)Application.Current.MainWindow).showErrorPopup(res.resultMsg, res.resultCode, isConfirmed => ((PosMain)Application.Current.MainWindow).KillProgram(""));
                                 }));
                             }
                             else
@@ -418,7 +418,7 @@ namespace EVTELIN.Src.Comn
                                 // popup closes.
                                 Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Action(delegate
                                 {
-                                    ((PosMain)Application.Current.MainWindow).showErrorPopup(res.resultMsg, res.resultCode, test => ((PosMain)Application.Current.MainWindow).KillProgram(""));
+                                    ((PosMain)Application.Current.MainWindow).showErrorPopup(res.resultMsg, res.resultCode, isConfirmed => ((PosMain)Application.Current.MainWindow).KillProgram(""));
                                 }));
                             }
                             else

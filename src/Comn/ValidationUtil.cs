@@ -20,18 +20,18 @@ namespace EVTELIN.Src.Comn
             PropertyInfo[] propertyInfoArray = target.GetType().GetProperties();
 
             string message = String.Empty;
-            foreach (PropertyInfo info1 in propertyInfoArray)
+            foreach (PropertyInfo propertyInfo in propertyInfoArray)
             {
-                Object[] objList = info1.GetCustomAttributes(false);
+                Object[] objList = propertyInfo.GetCustomAttributes(false);
                 foreach(Attribute attr in objList)
                 {
                     if(attr is Required)
                     {
-                        String propValue = (String)info1.GetValue(target, null);
+                        String propValue = (String)propertyInfo.GetValue(target, null);
                         propValue = propValue == null? String.Empty: propValue.Trim();
                         if(String.IsNullOrEmpty(propValue))
                         {
-                            String fieldName = info1.Name;
+                            String fieldName = propertyInfo.Name;
                             message = String.Format(Message.MESSAGE_PARAMETER_REQUIRED, Message.ResourceManager.GetString("MESSAGE_VALID_" + fieldName));
                             UiUtill.showMsgPopup(message);
                             return false;
