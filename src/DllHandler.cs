@@ -356,14 +356,14 @@ namespace EVTELIN.Src
             string disAmt, string saveAmt, string payReqAmt, string installment, out string tranSerial, out string tranDate, out string finCode, out string finName, 
             out string orderApprovalInfo, out string orderType, out string cause, out string resultCode, out string resultMsg)
         {
-            int resultcode;
+            int result;
             string tranSerial_s = new string('\0', 500), tranDate_s = new string('\0', 500), finCode_s = new string('\0', 500), finName_s = new string('\0', 500), 
                 orderApprovalInfo_s = new string('\0', 500), orderType_s = new string('\0', 500), cause_s = new string('\0', 2000),
                 resultCode_s = new string('\0', 500), resultMsg_s = new string('\0', 500);
 
             int tranSerial_l, tranDate_l, finCode_l, finName_l, orderApprovalInfo_l, orderType_l, cause_l, resultCode_l, resultMsg_l;
 
-            resultcode = PP_PayForExe3(orderSeq, stuffList, amount, mmbsType, isSaveOnly, custSeq, useAmt, disAmt, saveAmt, payReqAmt, installment,
+            result = PP_PayForExe3(orderSeq, stuffList, amount, mmbsType, isSaveOnly, custSeq, useAmt, disAmt, saveAmt, payReqAmt, installment,
                 out tranSerial_l, tranSerial_s, out tranDate_l, tranDate_s, out finCode_l, finCode_s, out finName_l, finName_s, out orderApprovalInfo_l, orderApprovalInfo_s, out orderType_l, orderType_s, out cause_l, cause_s, out resultCode_l, resultCode_s, out resultMsg_l, resultMsg_s);
 
             tranSerial = tranSerial_s.Substring(0,  tranSerial_l);
@@ -381,7 +381,7 @@ namespace EVTELIN.Src
             {
                 ((PosMain)Application.Current.MainWindow).DllExtTimerStart();
             }));
-            return resultcode;
+            return result;
         }
 
         public int SendPayCancelData(string orderSeq, string orderApprovalInfo, string payDate, string amount, string isRetryCancel, string custSeq,
