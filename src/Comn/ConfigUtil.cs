@@ -116,8 +116,7 @@ namespace EVTELIN.Src.Comn {
         public static string LoadConfig(CONFIG_KEY key) {
             try {
                 NameValueCollection collection = ConfigurationManager.AppSettings;
-                string keyValue = collection[key.ToString()] ?? "";
-                return keyValue;
+                return collection[key.ToString()] ?? "";
             } catch (ConfigurationErrorsException e) {
                 App.fnExceptionSendSentry(e);
                 return "";
@@ -131,14 +130,14 @@ namespace EVTELIN.Src.Comn {
         public static void SaveConfig(CONFIG_KEY key, string value) {
             try {
                 Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                string keyValue = String.Empty;
-                keyValue = key.ToString();
+                string keyName = String.Empty;
+                keyName = key.ToString();
                 KeyValueConfigurationCollection keyValueCollection = configuration.AppSettings.Settings;
 
-                if (keyValueCollection[keyValue] == null) {
-                    keyValueCollection.Add(keyValue, value);
+                if (keyValueCollection[keyName] == null) {
+                    keyValueCollection.Add(keyName, value);
                 } else {
-                    keyValueCollection[keyValue].Value = value;
+                    keyValueCollection[keyName].Value = value;
                 }
                 configuration.Save(ConfigurationSaveMode.Modified);
                 ConfigurationManager.RefreshSection(configuration.AppSettings.SectionInformation.Name);
@@ -156,10 +155,10 @@ namespace EVTELIN.Src.Comn {
                 Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 KeyValueConfigurationCollection keyValueCollection = configuration.AppSettings.Settings;
                 foreach (var key in keys) {
-                    string keyValue = String.Empty;
-                    keyValue = key.ToString();
-                    if (keyValueCollection[keyValue] != null) {
-                        keyValueCollection.Remove(keyValue);
+                    string keyName = String.Empty;
+                    keyName = key.ToString();
+                    if (keyValueCollection[keyName] != null) {
+                        keyValueCollection.Remove(keyName);
                     }
                 }
                 configuration.Save(ConfigurationSaveMode.Modified);
