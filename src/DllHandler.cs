@@ -176,8 +176,6 @@ namespace EVTELIN.Src
         private static void ExtractEmbeddedDlls(string dllName, byte[] resourceBytes)
         {
             var assembly = System.Reflection.Assembly.GetExecutingAssembly();
-            var names = assembly.GetManifestResourceNames();
-
             var asmname = assembly.GetName();
 
             tempFolder = string.Format("{0}.{1}.{2}", asmname.Name, asmname.ProcessorArchitecture, asmname.Version);

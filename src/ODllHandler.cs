@@ -208,8 +208,6 @@ namespace EVTELIN.Src
         private static void ExtractEmbeddedDlls(string dllName, byte[] resourceBytes)
         {
             var assembly = Assembly.GetExecutingAssembly();
-            var resources = assembly.GetManifestResourceNames();
-
             // The temporary folder holds one or more of the temporary DLLs
             // It is made "unique" to avoid different versions of the DLL or architectures.
             var assemblyName = assembly.GetName();
