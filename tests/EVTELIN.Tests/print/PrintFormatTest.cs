@@ -14,12 +14,12 @@ namespace EVTELIN.Test.print
         [Test]
         public void DateType문자열_변환()
         {
-            string str = "2020-12-18 12:12:12";
-            string str2 = "20201218121212";
+            string dashed = "2020-12-18 12:12:12";
+            string compact = "20201218121212";
 
-            Assert.That(Util.ConvertToDateString(str, "yyyy-MM-dd HH:mm:ss"), Is.EqualTo("2020-12-18 12:12:12"));
+            Assert.That(Util.ConvertToDateString(dashed, "yyyy-MM-dd HH:mm:ss"), Is.EqualTo("2020-12-18 12:12:12"));
             // "20201218121212" is read as yyyyMMddHHmmss, giving 2020-12-18 12:12:12.
-            Assert.That(Util.ConvertToDateString(str2, "yyyy-MM-dd HH:mm:ss"), Is.EqualTo("2020-12-18 12:12:12"));
+            Assert.That(Util.ConvertToDateString(compact, "yyyy-MM-dd HH:mm:ss"), Is.EqualTo("2020-12-18 12:12:12"));
         }
     }
 }
