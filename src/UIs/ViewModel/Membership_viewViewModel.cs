@@ -1080,34 +1080,34 @@ namespace EVTELIN.UIs.ViewModel
             int i = Convert.ToInt32(item);
             EVTELIN.Src.Items.CustOrderListItem orderItem = custOrderList[i];
 
-            int num = 0;
-            int.TryParse(EVTELIN.Src.Util.removeComma(orderItem.saveAmt), out num);
-            int num2 = 0;
-            int.TryParse(EVTELIN.Src.Util.removeComma(orderItem.useAmt), out num2);
-            int num3 = 0;
-            int.TryParse(orderItem.amount.ToString(), out num3);
+            int savePoint = 0;
+            int.TryParse(EVTELIN.Src.Util.removeComma(orderItem.saveAmt), out savePoint);
+            int usePoint = 0;
+            int.TryParse(EVTELIN.Src.Util.removeComma(orderItem.useAmt), out usePoint);
+            int amount = 0;
+            int.TryParse(orderItem.amount.ToString(), out amount);
             int actuaPaymentAmount = 0;
             int.TryParse(EVTELIN.Src.Util.removeComma(orderItem.payReqAmt), out actuaPaymentAmount);
 
             // VAT is taken as one eleventh of the total, truncated, with the rest as supply value.
             // For example, 10,000 gives a tax of 909 and a supply value of 9,091.
-            int num4 = (int)((double)num3 / 11.0);
-            string str = EVTELIN.Globalization.Message.CAPTION_PAYINFULL;
+            int tax = (int)((double)amount / 11.0);
+            string installment = EVTELIN.Globalization.Message.CAPTION_PAYINFULL;
             // An installment of "00" prints as paid in full; otherwise the month count is printed,
             // for example "03" becomes 3 plus the month caption.
             if (!"00".Equals(orderItem.installment))
             {
                 int temp = 0;
                 int.TryParse(orderItem.installment, out temp);
-                str = temp.ToString() + EVTELIN.Globalization.Message.CAPTION_MONTHCOUNT;
+                installment = temp.ToString() + EVTELIN.Globalization.Message.CAPTION_MONTHCOUNT;
             }
 
             EVTELIN.Src.Printing.PrintItem pi = new EVTELIN.Src.Printing.PrintItem
             {
-                totalTax = (num3 - num4),
-                tax = num4,
-                amount = num3,
-                installment = str,
+                totalTax = (amount - tax),
+                tax = tax,
+                amount = amount,
+                installment = installment,
                 otc = "",
                 fixedCode = EVTELIN.Src.Util.PosInfo.FixedCode,
                 aff_name = EVTELIN.Src.Util.PosInfo.affName,
@@ -1119,9 +1119,9 @@ namespace EVTELIN.UIs.ViewModel
                 cardsaNo = orderItem.finCd,
                 prtType = ("P".Equals(EVTELIN.Src.Util.PosInfo.MmbsType)) ? ((int)MmbsType.POINT) : ("S".Equals(EVTELIN.Src.Util.PosInfo.MmbsType)) ? ((int)MmbsType.STAMP) : 0,
                 BizNo = EVTELIN.Src.Util.PosInfo.Bizno,
-                savePoint = num,
-                saveStamp = num,
-                usePoint = num2,
+                savePoint = savePoint,
+                saveStamp = savePoint,
+                usePoint = usePoint,
                 ownPoint = 0,
                 ownStamp = 0,
                 orderSeq = orderItem.orderSeq,
