@@ -1246,7 +1246,7 @@ namespace EVTELIN.UIs.ViewModel
                 payDate = Util.getDateStringForPrint(payDate),
                 cardsaName = finName,            //카드명
                 cardsaNo = finCode,                //카드사
-                prtType = "P".Equals(PosInfo.MmbsType) ? 1 : ( "S".Equals(PosInfo.MmbsType) ? 2 : 0 ),
+                prtType = "P".Equals(PosInfo.MmbsType) ? (int)MmbsType.POINT : ( "S".Equals(PosInfo.MmbsType) ? (int)MmbsType.STAMP : 0 ),
                 BizNo = PosInfo.Bizno,
                 savePoint = saveAmt,
                 saveStamp = saveAmt,

@@ -1423,7 +1423,7 @@ namespace EVTELIN.UIs.ViewModel
                 payDate = orderItem.orderDate,
                 cardsaName = orderItem.finName,
                 cardsaNo = orderItem.finCd,
-                prtType = "P".Equals(Util.PosInfo.MmbsType) ? 1 : "S".Equals(Util.PosInfo.MmbsType) ? 2 : 0,
+                prtType = "P".Equals(Util.PosInfo.MmbsType) ? (int)MmbsType.POINT : "S".Equals(Util.PosInfo.MmbsType) ? (int)MmbsType.STAMP : 0,
                 BizNo = Util.PosInfo.Bizno,
                 savePoint = savePoint,
                 saveStamp = savePoint,

@@ -230,7 +230,7 @@ namespace EVTELIN.UIs.ViewModel
 				payDate = orderDate,
 				cardsaName = CurrentItem.finName,
 				cardsaNo = CurrentItem.finCd,
-				prtType = "P".Equals(Util.PosInfo.MmbsType) ? 1 : "S".Equals(Util.PosInfo.MmbsType) ? 2 : 0,
+				prtType = "P".Equals(Util.PosInfo.MmbsType) ? (int)MmbsType.POINT : "S".Equals(Util.PosInfo.MmbsType) ? (int)MmbsType.STAMP : 0,
 				BizNo = Util.PosInfo.Bizno,
 				savePoint = saveAmt,
 				saveStamp = saveAmt,
