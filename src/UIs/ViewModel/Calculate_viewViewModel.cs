@@ -690,7 +690,7 @@ namespace EVTELIN.UIs.ViewModel
                         {
                             // This takes the last 5 characters of orderSeq. A non-empty orderSeq
                             // shorter than 5 would throw here.
-                            string str = string.IsNullOrEmpty(item.orderSeq) ? string.Empty : item.orderSeq.Substring(item.orderSeq.Length - 5, 5);
+                            string orderSeqTail = string.IsNullOrEmpty(item.orderSeq) ? string.Empty : item.orderSeq.Substring(item.orderSeq.Length - 5, 5);
                             item.orderDate_Seq = Util.ConvertToDateString(item.orderDate) + Environment.NewLine + "(" + item.payTransSerial + ")";
 
                             // Signs are added for display. For example, useAmt "1500" becomes
@@ -1408,7 +1408,7 @@ namespace EVTELIN.UIs.ViewModel
                 installment = iInstallment + Message.CAPTION_MONTHCOUNT;
             }
 
-            var item2 = new PrintItem()
+            var printItem = new PrintItem()
             {
                 totalTax = amount - tax,
                 tax = tax,
@@ -1438,7 +1438,7 @@ namespace EVTELIN.UIs.ViewModel
             if (isConfirm && item != null)
             {
 
-                Util.printManager.PrintData(item2);
+                Util.printManager.PrintData(printItem);
             }
         }
 
