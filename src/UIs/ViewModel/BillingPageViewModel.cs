@@ -425,13 +425,13 @@ namespace EVTELIN.UIs.ViewModel
                 }
 
                 int ret;
-                string KssResult, KssReplyCode, ResultCodeDummy;
+                string KssResult, KssReplyCode, resultCode;
 
                 // The call counts as a success only when the return value is 0 and the result code
                 // equals the SUCCESS code. Either one failing leads to the error branch.
-                ret = DllHandler.Instance.SendOrderInfo(SelectedInst, _Amount, orderSeq, out KssResult, out KssReplyCode, out cause, out ResultCodeDummy, out ResultMsg);
+                ret = DllHandler.Instance.SendOrderInfo(SelectedInst, _Amount, orderSeq, out KssResult, out KssReplyCode, out cause, out resultCode, out ResultMsg);
 
-                if (Extensions.GetCode(RCNAME.SUCCESS).Equals(ResultCodeDummy) && ret == 0)
+                if (Extensions.GetCode(RCNAME.SUCCESS).Equals(resultCode) && ret == 0)
                 {
                     // The amount and instalment are kept in Util so the next page can use them
                     // after navigation.
@@ -446,10 +446,10 @@ namespace EVTELIN.UIs.ViewModel
                 }
                 else
                 {
-                    var parsedMsg = "(" + ResultCodeDummy + " / " + ret.ToString() + ")";
+                    var parsedMsg = "(" + resultCode + " / " + ret.ToString() + ")";
                     // For this result code the device session is initialised again before the
                     // error is shown.
-                    if ("0102090".Equals(ResultCodeDummy))
+                    if ("0102090".Equals(resultCode))
                     {
                         string toss1, toss2, toss3;
                         DllHandler.Instance.InitForExe(PosInfo.FixedCode, out toss1, out toss2, out toss3);
@@ -873,16 +873,16 @@ namespace EVTELIN.UIs.ViewModel
                 // A value that does not parse leaves _nAmount at 0.
                 int.TryParse(_Amount, out _nAmount);
 
-                int prAmt1, prAmt2, prAmt3;
-                double Amt4;
+                int amount, useAmount, payReqAmount;
+                double saveAmount;
 
                 // Recalculation happens only when the amount, use amount and save amount all
                 // parse. Otherwise both derived amounts reset to "0".
-                if ((int.TryParse(_Amount, out prAmt1) && int.TryParse(_UseAmt, out prAmt2) && double.TryParse(_SaveAmt, out Amt4)))
+                if ((int.TryParse(_Amount, out amount) && int.TryParse(_UseAmt, out useAmount) && double.TryParse(_SaveAmt, out saveAmount)))
                 {
 
                     // 5만원부터할부가능
-                    if (prAmt1 >= 50000)
+                    if (amount >= 50000)
                         InstallmentList = ListInstallment;
                     else
                     {
@@ -898,14 +898,14 @@ namespace EVTELIN.UIs.ViewModel
                         // With stamps the discount comes from the coupon count times the coupon
                         // value, not from UseAmt. A negative result is clamped by the PayReqAmt
                         // setter.
-                        int a = prAmt1 - tUsedCouponCnt * tCouponUseAmt;
-                        PayReqAmt = a.ToString();
+                        int payable = amount - tUsedCouponCnt * tCouponUseAmt;
+                        PayReqAmt = payable.ToString();
 
                         // For amount-based saving, the held save value is applied only when
                         // something is left to pay.
                         if ("C".Equals(PosInfo.StampSaveType))     //금액비례
                         {
-                            if (a > 0)
+                            if (payable > 0)
                                 SaveAmt = _SaveAmtTemp;
                             else
                                 SaveAmt = "0";
@@ -913,12 +913,12 @@ namespace EVTELIN.UIs.ViewModel
                     }
                     else
                     {
-                        PayReqAmt = (prAmt1 - prAmt2).ToString();
+                        PayReqAmt = (amount - useAmount).ToString();
                     }
 
-                    if (int.TryParse(this._PayReqAmt, out prAmt3))
+                    if (int.TryParse(this._PayReqAmt, out payReqAmount))
                     {
-                        if (prAmt3 < 0 && "".Equals(this._PayReqAmt))
+                        if (payReqAmount < 0 && "".Equals(this._PayReqAmt))
                             PayReqAmt = "0";
                     }
 
@@ -926,10 +926,10 @@ namespace EVTELIN.UIs.ViewModel
                     {
                         // Points are the payable amount times the save rate. A result under 1
                         // becomes 0, and the text before the '.' keeps only the whole part.
-                        Amt4 = prAmt3 * PosInfo.PointSaveRate;
-                        if (Amt4 < 1)
-                            Amt4 = 0;
-                        string[] sAmt = Amt4.ToString().Split('.');
+                        saveAmount = payReqAmount * PosInfo.PointSaveRate;
+                        if (saveAmount < 1)
+                            saveAmount = 0;
+                        string[] sAmt = saveAmount.ToString().Split('.');
                         SaveAmt = sAmt[0];
                     }
 
@@ -994,22 +994,22 @@ namespace EVTELIN.UIs.ViewModel
                 //숫자이외 문자 거름
                 _UseAmt = Util.removeComma(value);
                 int.TryParse(_UseAmt, out _nUseAmt);
-                int prAmt1, prAmt2, prAmt3;
-                double Amt4;
-                if ((int.TryParse(_Amount, out prAmt1) && int.TryParse(_UseAmt, out prAmt2) && double.TryParse(_SaveAmt, out Amt4)))
+                int amount, useAmount, payReqAmount;
+                double saveAmount;
+                if ((int.TryParse(_Amount, out amount) && int.TryParse(_UseAmt, out useAmount) && double.TryParse(_SaveAmt, out saveAmount)))
                 {
                     if ("S".Equals(PosInfo.MmbsType))
                     {
                         int tCouponUseAmt = System.Convert.ToInt32(couponUseAmt);
                         int tUsedCouponCnt = System.Convert.ToInt32(usedCouponCnt);
 
-                        int a = prAmt1 - tUsedCouponCnt * tCouponUseAmt;
+                        int payable = amount - tUsedCouponCnt * tCouponUseAmt;
 
-                        PayReqAmt = a.ToString();
+                        PayReqAmt = payable.ToString();
 
                         if ("C".Equals(PosInfo.StampSaveType))     //금액비례
                         {
-                            if (a > 0)
+                            if (payable > 0)
                                 SaveAmt = _SaveAmtTemp;
                             else 
                                 SaveAmt = "0";
@@ -1017,22 +1017,22 @@ namespace EVTELIN.UIs.ViewModel
                     }
                     else
                     {
-                        PayReqAmt = (prAmt1 - prAmt2).ToString();
+                        PayReqAmt = (amount - useAmount).ToString();
                     }
 
 
-                    if (int.TryParse(this._PayReqAmt, out prAmt3))
+                    if (int.TryParse(this._PayReqAmt, out payReqAmount))
                     {
                         //음수면 0으로 강제 치환
-                        if (prAmt3 < 0 && "".Equals(this._PayReqAmt))
+                        if (payReqAmount < 0 && "".Equals(this._PayReqAmt))
                             PayReqAmt = "0";
                     }
                     if ("P".Equals(PosInfo.MmbsType))
                     {
-                        Amt4 = prAmt3 * PosInfo.PointSaveRate;
-                        if (Amt4 < 0)
-                            Amt4 = 0;
-                        string[] sAmt = Amt4.ToString().Split('.');
+                        saveAmount = payReqAmount * PosInfo.PointSaveRate;
+                        if (saveAmount < 0)
+                            saveAmount = 0;
+                        string[] sAmt = saveAmount.ToString().Split('.');
                         SaveAmt = sAmt[0];
                     }
                 }
