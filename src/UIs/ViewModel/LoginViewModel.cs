@@ -403,11 +403,11 @@ namespace EVTELIN.UIs.ViewModel
                                 // TryParse is stored as 0.
                                 if ("P".Equals(res.mmbsType))
                                 {
-                                    double temp;
+                                    double pointSaveRate;
                                     // For example, "1.5" gives 1.5 and an empty or malformed rate
                                     // gives 0.
-                                    double.TryParse(res.pointSaveRate, out temp);
-                                    Util.PosInfo.PointSaveRate = temp;
+                                    double.TryParse(res.pointSaveRate, out pointSaveRate);
+                                    Util.PosInfo.PointSaveRate = pointSaveRate;
 
                                     int minUsePoint;
                                     int.TryParse(res.minUsePoint, out minUsePoint);
@@ -422,9 +422,9 @@ namespace EVTELIN.UIs.ViewModel
                                     Util.PosInfo.StampSaveType = res.stampSaveType;
                                     Util.PosInfo.StampIssueType = res.couponIssueType;
                                      
-                                    int temp;
-                                    int.TryParse(res.stampSaveConValue, out temp);
-                                    Util.PosInfo.StampSaveConValue = temp;
+                                    int stampSaveConValue;
+                                    int.TryParse(res.stampSaveConValue, out stampSaveConValue);
+                                    Util.PosInfo.StampSaveConValue = stampSaveConValue;
 
                                     int stampCompCnt;
                                     int.TryParse(res.stampCompCnt, out stampCompCnt);
