@@ -44,9 +44,9 @@ namespace EVTELIN.UIs.ViewModel
             {
                 // Current password, then the new one, then the confirmation, matching the request
                 // fields below.
-                password = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString((System.Security.SecureString)paramPassword.Password));
-                password2 = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString((System.Security.SecureString)paramPassword.Password2));
-                password3 = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString((System.Security.SecureString)paramPassword.Password3));
+                password = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString(paramPassword.Password));
+                password2 = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString(paramPassword.Password2));
+                password3 = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString(paramPassword.Password3));
             }
 
             APICaller.SendCallAsync<Common_Res>(APIName.API_PASSWORD_CHANGE, new ChangePassword_Req
