@@ -231,7 +231,7 @@ namespace EVTELIN.UIs.ViewModel
             CancelDtVisible = Visibility.Collapsed;
             TabControlVisible = Visibility.Visible;
 
-            if (tabIndex == 1)
+            if (tabIndex == (int)TABINDEX.CALC_TAB)
             {
                 refresh();
             }

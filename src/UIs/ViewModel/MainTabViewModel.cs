@@ -376,10 +376,10 @@ namespace EVTELIN.UIs.ViewModel {
             closePopup();
             Util.consoleLog( SelectedIndex.ToString() );
             switch( SelectedIndex ) {
-                case 0:
+                case (int)TABINDEX.MAIN_TAB:
                     break;
 
-                case 1:
+                case (int)TABINDEX.CALC_TAB:
                     if( _CalcContentView == null ) {
                         CalcContentView = new Calculate_view( ref ETabRefresh, showPopup );
                         return;
@@ -390,21 +390,21 @@ namespace EVTELIN.UIs.ViewModel {
                 // The cancel tab is never assigned here. The main window shows the view instead,
                 // presumably through SetCancelContent, and until that happens every visit takes
                 // this branch again.
-                case 2:
+                case (int)TABINDEX.ORDER_TAB:
                     if( _CancelContentView == null ) {
                         ((PosMain)System.Windows.Application.Current.MainWindow).ShowMenuOrderView();
                         return;
                     }
                     break;
 
-                case 3:
+                case (int)TABINDEX.POSMNT_TAB:
                     if( _PosmntContentView == null ) {
                         PosmntContentView = new PosManagement_view( ref ETabRefresh, showPopup );
                         return;
                     }
                     break;
 
-                case 4:
+                case (int)TABINDEX.NOTICE_TAB:
                     if( _NoticeContentView == null ) {
                         NoticeContentView = new Notice_view( ref ETabRefresh, showPopup );
                         // openPopupDirectly is honoured only when the notice view is first built;
@@ -418,7 +418,7 @@ namespace EVTELIN.UIs.ViewModel {
                     }
                     break;
                 //[추가사항] PrinterConfig
-                case 5:
+                case (int)TABINDEX.PRTCNF_TAB:
                     if( _PrinterConfigView == null ) {
                         PrinterConfigView = new PrinterConfigView( ref ETabRefresh, showPopup );
                         return;
@@ -450,7 +450,7 @@ namespace EVTELIN.UIs.ViewModel {
         private void showNoticeDt( bool isConfirm ) {
             openPopupDirectly = true;
             // open notice view. force not to skip show popup.
-            SelectedIndex = 4;
+            SelectedIndex = (int)TABINDEX.NOTICE_TAB;
         }
 
         /// <summary>

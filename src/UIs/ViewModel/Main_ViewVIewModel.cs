@@ -336,7 +336,7 @@ namespace EVTELIN.UIs.ViewModel
         /// </summary>
         private void refreshTab(int tabIndex)
         {
-            if (tabIndex != 0)
+            if (tabIndex != (int)TABINDEX.MAIN_TAB)
             {
                 return;
             }

@@ -127,7 +127,7 @@ namespace EVTELIN.UIs.ViewModel
 		private void reFreshNotice(int i)
 		{
 			// Only tab index 4 reloads the notices; every other tab change is ignored.
-			if (i != 4) return;
+			if (i != (int)TABINDEX.NOTICE_TAB) return;
 			page = 1;
 			Notice_Req req = new Notice_Req() { pageNo = page.ToString() };
 			APICaller.SendCallAsync<Notice_Res>(APIName.API_GET_NOTICELIST, req, res =>

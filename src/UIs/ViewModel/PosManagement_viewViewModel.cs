@@ -304,7 +304,7 @@ namespace EVTELIN.UIs.ViewModel
 
         void refreshMntTab(int tabIndex)
         {
-            if (tabIndex != 3) return;
+            if (tabIndex != (int)TABINDEX.POSMNT_TAB) return;
             setUpdStatus();
         }
 

@@ -37,7 +37,7 @@ namespace EVTELIN.UIs.ViewModel
 
             PopupOpen += openPopup;
 
-            refreshTab(5);
+            refreshTab((int)TABINDEX.PRTCNF_TAB);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace EVTELIN.UIs.ViewModel
         /// </summary>
         void refreshTab(int tabIndex)
         {
-            if (tabIndex != 5) return;
+            if (tabIndex != (int)TABINDEX.PRTCNF_TAB) return;
 
             var printers = new List<PrinterItem>();
             for (int i = 0; i < PosInfo.SavedPrinterList.Count; i++)
@@ -54,7 +54,7 @@ namespace EVTELIN.UIs.ViewModel
                 // Each row's callback opens the config popup for that row's index and rebuilds
                 // this list once the popup is done.
                 printers.Add(new PrinterItem(i, PosInfo.SavedPrinterList[i].Setting,
-                    x => PopupOpen(new Popup_PrinterConfig((int)x, () => refreshTab(5))),
+                    x => PopupOpen(new Popup_PrinterConfig((int)x, () => refreshTab((int)TABINDEX.PRTCNF_TAB))),
                     "PRINTLIST"));
             }
 
@@ -104,7 +104,7 @@ namespace EVTELIN.UIs.ViewModel
                 return;
             }
 
-            PopupOpen(new Popup_PrinterConfig(()=>refreshTab(5)));
+            PopupOpen(new Popup_PrinterConfig(()=>refreshTab((int)TABINDEX.PRTCNF_TAB)));
             
         }
         #endregion
