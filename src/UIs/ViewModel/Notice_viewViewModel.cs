@@ -124,10 +124,10 @@ namespace EVTELIN.UIs.ViewModel
 			});
 		}
 
-		private void reFreshNotice(int i)
+		private void reFreshNotice(int tabIndex)
 		{
 			// Only tab index 4 reloads the notices; every other tab change is ignored.
-			if (i != (int)TABINDEX.NOTICE_TAB) return;
+			if (tabIndex != (int)TABINDEX.NOTICE_TAB) return;
 			page = 1;
 			Notice_Req req = new Notice_Req() { pageNo = page.ToString() };
 			APICaller.SendCallAsync<Notice_Res>(APIName.API_GET_NOTICELIST, req, res =>
@@ -196,10 +196,10 @@ namespace EVTELIN.UIs.ViewModel
 					// A new list is built rather than appending in place, so that the changed
 					// property makes the bound list refresh. For example, 10 loaded plus 10
 					// fetched gives a fresh list of 20.
-					var z = new List<NoticeItem>();
-					z.AddRange(NoticeList);
-					z.AddRange(res.noticeList);
-					NoticeList = z;
+					var list = new List<NoticeItem>();
+					list.AddRange(NoticeList);
+					list.AddRange(res.noticeList);
+					NoticeList = list;
 				}
 			});
 		}
