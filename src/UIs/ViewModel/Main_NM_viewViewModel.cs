@@ -14,7 +14,7 @@ namespace EVTELIN.UIs.ViewModel {
 
         public Main_NM_viewViewModel() {
             // 200x200 px with a 2-module margin and M level error correction.
-            ZXing.Presentation.BarcodeWriter writer2 = new ZXing.Presentation.BarcodeWriter {
+            ZXing.Presentation.BarcodeWriter writer = new ZXing.Presentation.BarcodeWriter {
                 Format = ZXing.BarcodeFormat.QR_CODE,
                 Options = new ZXing.QrCode.QrCodeEncodingOptions {
                     Height = 200,
@@ -24,7 +24,7 @@ namespace EVTELIN.UIs.ViewModel {
                 }
             };
 
-            QrImg = writer2.Write( PosInfo.qrString );
+            QrImg = writer.Write( PosInfo.qrString );
 
             // The two status calls run independently and may finish in either order. Each result
             // is applied on the UI thread, and only when the call succeeds, so a failure leaves
@@ -36,24 +36,24 @@ namespace EVTELIN.UIs.ViewModel {
                 };
 
 
-                Src.Comn.APICaller.SendCallAsync<Src.ApiObjects.Res.SmartOrderStatus_Res>(Src.Comn.APIName.API_GET_SMARTORDER_STATUS, req, res_dic => {
+                Src.Comn.APICaller.SendCallAsync<Src.ApiObjects.Res.SmartOrderStatus_Res>(Src.Comn.APIName.API_GET_SMARTORDER_STATUS, req, res => {
                     Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal,
                     (Action)(() => {
-                        if (Src.Comn.APICaller.isSuccess(res_dic.resultCode))
+                        if (Src.Comn.APICaller.isSuccess(res.resultCode))
                         {
                             // Only statusFlag 1 counts as on; every other value is read as off.
-                            SmartOrderState = res_dic.statusFlag == 1 ? true : false ;
+                            SmartOrderState = res.statusFlag == 1 ? true : false ;
                         }
                     }));
                 }, "abnormal");
 
 
-                Src.Comn.APICaller.SendCallAsync<Src.ApiObjects.Res.SmartOrderStatus_Res>(Src.Comn.APIName.API_GET_DELIVERY_STATUS, req, res_dic => {
+                Src.Comn.APICaller.SendCallAsync<Src.ApiObjects.Res.SmartOrderStatus_Res>(Src.Comn.APIName.API_GET_DELIVERY_STATUS, req, res => {
                     Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal,
                     (Action)(() => {
-                        if (Src.Comn.APICaller.isSuccess(res_dic.resultCode))
+                        if (Src.Comn.APICaller.isSuccess(res.resultCode))
                         {
-                            DeliveryState = res_dic.statusFlag == 1 ? true : false;
+                            DeliveryState = res.statusFlag == 1 ? true : false;
                         }
                     }));
                 }, "abnormal");
