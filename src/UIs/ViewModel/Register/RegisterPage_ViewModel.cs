@@ -814,7 +814,7 @@ namespace EVTELIN.UIs.ViewModel.Register
             string pw = string.Empty;
             string pw2 = string.Empty;
             // Stays empty when no terms were loaded, so no policy seqs are sent.
-            int[] result = new int[0];
+            int[] policySeqs = new int[0];
             if (p != null)
             {
                 pw = EncUtill.getRSAEncStringByChilkat(EncUtill.ConvertToUnsecureString(p.Password));
@@ -830,7 +830,7 @@ namespace EVTELIN.UIs.ViewModel.Register
             
             // Sends the seq of every checked term, optional ones included.
             if(TermsList != null)
-                result = TermsList.Where(term => term.IsChecked).Select(term => term.seq).ToArray();
+                policySeqs = TermsList.Where(term => term.IsChecked).Select(term => term.seq).ToArray();
 
             APICaller.SendCallAsync<Common_Res>(APIName.API_QR_OPEN, new QrOpen_Req
             {
@@ -840,7 +840,7 @@ namespace EVTELIN.UIs.ViewModel.Register
                 passwordConfirm = pw2,
                 posName = PosName,
                 posType = TargetPosType,
-                policies = result,
+                policies = policySeqs,
             },
             delegate (Common_Res res)
             {
