@@ -410,8 +410,8 @@ namespace EVTELIN.UIs.ViewModel {
                         // openPopupDirectly is honoured only when the notice view is first built;
                         // if the view already exists, the flag stays set and is never consumed.
                         if( openPopupDirectly ) {
-                            var View = NoticeContentView.DataContext as Notice_viewViewModel;
-                            View.showNoticeDt( PosInfo.noticeSeq );
+                            var noticeViewModel = NoticeContentView.DataContext as Notice_viewViewModel;
+                            noticeViewModel.showNoticeDt( PosInfo.noticeSeq );
                             openPopupDirectly = false;
                         }
                         return;
