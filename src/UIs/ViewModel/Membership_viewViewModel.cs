@@ -1097,9 +1097,9 @@ namespace EVTELIN.UIs.ViewModel
             // for example "03" becomes 3 plus the month caption.
             if (!"00".Equals(orderItem.installment))
             {
-                int temp = 0;
-                int.TryParse(orderItem.installment, out temp);
-                installment = temp.ToString() + EVTELIN.Globalization.Message.CAPTION_MONTHCOUNT;
+                int months = 0;
+                int.TryParse(orderItem.installment, out months);
+                installment = months.ToString() + EVTELIN.Globalization.Message.CAPTION_MONTHCOUNT;
             }
 
             EVTELIN.Src.Printing.PrintItem pi = new EVTELIN.Src.Printing.PrintItem
